@@ -1,0 +1,322 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Media.Imaging;
+using RenmeRen.Windows.Common.Helpers;
+using RenmeRen.Windows.Interop;
+using Microsoft.Win32;
+using Registry = RenmeRen.Windows.Common.Helpers.Registry;
+
+namespace App.Launcher
+{
+    public sealed partial class SystemInfoWindow : ToolControl
+    {
+        /// <summary>
+        /// Each Load step fills its own text blocks, so their order does not matter.
+        /// LoadProgramVersions and LoadExtraComponentInfo catch their own failures.
+        /// </summary>
+        public SystemInfoWindow()
+        {
+            InitializeComponent();
+            SetTitle(DisplayText.wd());
+            SetCustomTitle(DisplayText.vk());
+            Icon = new BitmapImage(new Uri(StringLookup.GetString(-1748916307)));
+            LoadProgramVersions();
+            LoadSystemInfo();
+            LoadUserInfo();
+            LoadExtraComponentInfo();
+            LoadDisplayInfo();
+        }
+
+        private void LoadDisplayInfo()
+        {
+            ScreenCountText.Text = System.Windows.Forms.Screen.AllScreens.Length.ToString();
+            // Zero or a negative count is shown as "no".
+            int maxTouchPoints = Helpers.GetMaxTouchPoints();
+            if (maxTouchPoints > 0)
+            {
+                TouchPointsText.Text = string.Format(DisplayText.wi(), maxTouchPoints);
+            }
+            else
+            {
+                TouchPointsText.Text = RenmeRen.SharedResources.Strings.Common.strNo;
+            }
+        }
+
+        private void LoadProgramVersions()
+        {
+            try
+            {
+                string text = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), StringLookup.GetString(-1748916227));
+                string text2 = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), StringLookup.GetString(-1748916429));
+                // The first candidate sits under an expanded environment path. If it is absent,
+                // the same file name is tried under Program Files (x86).
+                string text3 = Path.Combine(Environment.ExpandEnvironmentVariables(StringLookup.GetString(-1748916355)), StringLookup.GetString(-1748916416));
+                if (!File.Exists(text3))
+                {
+                    text3 = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), StringLookup.GetString(-1748916416));
+                }
+                if (!File.Exists(text))
+                {
+                    PrimaryVersionText.Text = DisplayText.vo();
+                    PrimaryPathText.Text = string.Empty;
+                }
+                else
+                {
+                    PrimaryVersionText.Text = StringLookup.GetString(-1748916559) + FileVersionInfo.GetVersionInfo(text).ProductMajorPart + StringLookup.GetString(-1748916606) +
+                              FileVersionInfo.GetVersionInfo(text).ProductMinorPart + StringLookup.GetString(-1748916606) +
+                              FileVersionInfo.GetVersionInfo(text).ProductBuildPart;
+                    // The folder, not the file, becomes the link text, and the click handler opens
+                    // it.
+                    PrimaryPathText.Text = Path.GetDirectoryName(text);
+                }
+                if (!File.Exists(text2))
+                {
+                    TertiaryVersionText.Text = DisplayText.vo();
+                    TertiaryPathText.Text = string.Empty;
+                }
+                else
+                {
+                    TertiaryVersionText.Text = CurrentUserLabel.yt() + StringLookup.GetString(-1748915553) +
+                              FileVersionInfo.GetVersionInfo(text2).ProductMajorPart + StringLookup.GetString(-1748916606) +
+                              FileVersionInfo.GetVersionInfo(text2).ProductMinorPart + StringLookup.GetString(-1748916606) +
+                              FileVersionInfo.GetVersionInfo(text2).ProductBuildPart;
+                    TertiaryPathText.Text = Path.GetDirectoryName(text2);
+                }
+                if (!File.Exists(text3))
+                {
+                    SecondaryVersionText.Text = DisplayText.vo();
+                    SecondaryPathText.Text = string.Empty;
+                    // Only this program also hides its label and version when absent; the other
+                    // two show the placeholder instead.
+                    SecondaryVersionText.Visibility = Visibility.Collapsed;
+                    SecondaryVersionLabel.Visibility = Visibility.Collapsed;
+                }
+                else
+                {
+                    SecondaryVersionText.Text = CurrentUserLabel.yt() + StringLookup.GetString(-1748915553) + FileVersionInfo.GetVersionInfo(text3).ProductMajorPart + StringLookup.GetString(-1748916606) + FileVersionInfo.GetVersionInfo(text3).ProductMinorPart + StringLookup.GetString(-1748916606) + FileVersionInfo.GetVersionInfo(text3).ProductBuildPart;
+                    SecondaryPathText.Text = Path.GetDirectoryName(text3);
+                }
+            }
+            catch
+            {
+                PrimaryVersionText.Text = DisplayText.vo();
+                TertiaryVersionText.Text = DisplayText.vo();
+                SecondaryVersionText.Text = DisplayText.vo();
+            }
+        }
+
+        private void LoadSystemInfo()
+        {
+            string empty = StringLookup.GetString(-1748916582);
+            if (Environment.Is64BitOperatingSystem)
+            {
+                empty = StringLookup.GetString(-1748916592);
+            }
+            string text = string.Empty;
+            // Only versions strictly between 7 and 20 insert this text. Outside that range the
+            // placeholder below is replaced with an empty string.
+            if ((int)Windows.Version > 7 && (int)Windows.Version < 20)
+            {
+                // Remove(0, 6) needs the enum name to have at least six characters, or it throws,
+                // and nothing in LoadSystemInfo catches it.
+                text = StringLookup.GetString(-1748916498) + Windows.Version.ToString().Remove(0, 6) + StringLookup.GetString(-1748916506);
+            }
+            // If the value is missing or is not a string, WindowsVersionText keeps its previous
+            // content.
+            if (Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748916483), StringLookup.GetString(-1748916702)) is string text2)
+            {
+                if ((int)Windows.Version >= 20)
+                {
+                    text2 = text2.Replace(StringLookup.GetString(-1748916688), StringLookup.GetString(-1748916721));
+                }
+                WindowsVersionText.Text = string.Format(StringLookup.GetString(-1748916730), text2, empty, Environment.OSVersion.VersionString).Replace(StringLookup.GetString(-1748916625), text);
+            }
+            if (Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748916635), StringLookup.GetString(-1748911702)) is string text3)
+            {
+                // Commas are turned into dots so the version reads in dotted form.
+                FrameworkVersionText.Text = text3.Replace(',', '.');
+            }
+            else
+            {
+                FrameworkVersionText.Text = CurrentUserLabel.yk();
+            }
+            // The value must be stored as an int and be nonzero. A missing value or any other type
+            // gives the other text.
+            if (Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748911682), StringLookup.GetString(-1748911617)) is int num &&
+                num != 0)
+            {
+                BitnessText.Text = DisplayText.vu();
+            }
+            else
+            {
+                BitnessText.Text = DisplayText.vi();
+            }
+            string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles), StringLookup.GetString(-1748911649));
+            // If the file is absent, ProgramFilesVersionText is never set.
+            if (File.Exists(path))
+            {
+                try
+                {
+                    FileVersionInfo versionInfo = FileVersionInfo.GetVersionInfo(path);
+                    // FileVersion can be null, and ToString then throws; the catch turns that into
+                    // the fallback text.
+                    ProgramFilesVersionText.Text = versionInfo.FileVersion.ToString();
+                }
+                catch
+                {
+                    ProgramFilesVersionText.Text = CurrentUserLabel.yk();
+                }
+            }
+            try
+            {
+                // Any registry failure here ends up as the fallback text.
+                InstalledProgramsText.Text = GetInstalledPrograms();
+            }
+            catch
+            {
+                InstalledProgramsText.Text = CurrentUserLabel.yk();
+            }
+        }
+
+        private void LoadUserInfo()
+        {
+            string text = DisplayText.wc();
+            if (SecurityPrincipalHelper.IsAdministrator())
+            {
+                text = DisplayText.vj();
+            }
+            // The rights text is wrapped between two lookup strings after the user name.
+            UserNameText.Text = Environment.UserName + StringLookup.GetString(-1748911822) + text + StringLookup.GetString(-1748917179);
+            MachineNameText.Text = Environment.MachineName;
+        }
+
+        private void LoadExtraComponentInfo()
+        {
+            try
+            {
+                // The registry is read only when the component file exists. A missing value gives
+                // the fallback text rather than the placeholder.
+                if (File.Exists(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), StringLookup.GetString(-1748911863))))
+                {
+                    if (Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748911761), StringLookup.GetString(-1748911950)) is string text)
+                    {
+                        ExtraComponentText.Text = StringLookup.GetString(-1748911995) + text;
+                    }
+                    else
+                    {
+                        ExtraComponentText.Text = StringLookup.GetString(-1748911892) + DisplayText.vx();
+                    }
+                }
+                else
+                {
+                    ExtraComponentText.Text = DisplayText.vo();
+                }
+            }
+            catch
+            {
+                ExtraComponentText.Text = DisplayText.vo();
+            }
+        }
+
+        private string GetInstalledPrograms()
+        {
+            string empty = string.Empty;
+            // The 32-bit registry view is opened explicitly, so the same key is read whatever the
+            // bitness of the process.
+            RegistryKey registryKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine,
+                RegistryView.Registry32).OpenSubKey(StringLookup.GetString(-1748911927));
+            try
+            {
+                if (registryKey != null)
+                {
+                    string[] subKeyNames = registryKey.GetSubKeyNames();
+                    RegistryKey registryKey2;
+                    string displayName;
+                    string text;
+                    RegistryKey registryKey3;
+                    foreach (string text2 in subKeyNames)
+                    {
+                        if (text2.StartsWith(StringLookup.GetString(-1748912065)))
+                        {
+                            registryKey2 = registryKey.OpenSubKey(text2);
+                            // The casts throw if DisplayName is stored as a non-string type; the
+                            // caller's catch then shows the fallback.
+                            displayName = (string)registryKey2.GetValue(StringLookup.GetString(-1748912073), string.Empty);
+                            string publisher = registryKey2.GetValue(StringLookup.GetString(-1748912127), string.Empty).ToString();
+                            text = registryKey2.GetValue(StringLookup.GetString(-1748912104), string.Empty).ToString();
+                            if (text == string.Empty)
+                            {
+                                empty = empty + text2 + StringLookup.GetString(-1748912022) + displayName + Environment.NewLine;
+                            }
+                            else if (publisher != string.Empty && text == StringLookup.GetString(-1748912031))
+                            {
+                                empty = empty + text2 + StringLookup.GetString(-1748912022) + displayName + StringLookup.GetString(-1748912007) +
+                                        publisher + Environment.NewLine;
+                            }
+                            if (!(displayName != string.Empty))
+                            {
+                                // Only when the entry has no display name does this descend one
+                                // level into its child keys.
+                                string[] subKeyNames2 = registryKey2.GetSubKeyNames();
+                                foreach (string text3 in subKeyNames2)
+                                {
+                                    registryKey3 = registryKey2.OpenSubKey(text3);
+                                    displayName = (string)registryKey3.GetValue(StringLookup.GetString(-1748912073), string.Empty);
+                                    if (displayName != string.Empty)
+                                    {
+                                        // Publisher is read again only when a child has a display
+                                        // name. Otherwise the parent's or the previous child's
+                                        // publisher carries over into the checks below.
+                                        publisher = registryKey3.GetValue(StringLookup.GetString(-1748912127), string.Empty).ToString();
+                                    }
+                                    text = registryKey3.GetValue(StringLookup.GetString(-1748912104), string.Empty).ToString();
+                                    if (text == string.Empty)
+                                    {
+                                        empty = empty + text2 + StringLookup.GetString(-1748912022) + displayName + Environment.NewLine;
+                                    }
+                                    else if (publisher != string.Empty && text == StringLookup.GetString(-1748912031))
+                                    {
+                                        empty = empty + StringLookup.GetString(-1748912022) + text3 + StringLookup.GetString(-1748912022) + displayName +
+                                                StringLookup.GetString(-1748912007) + publisher + Environment.NewLine;
+                                    }
+                                    else if (text == StringLookup.GetString(-1748912031))
+                                    {
+                                        empty = empty + StringLookup.GetString(-1748912022) + text3 + StringLookup.GetString(-1748912022) + displayName +
+                                                Environment.NewLine;
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            finally
+            {
+                if (registryKey != null)
+                {
+                    ((IDisposable)registryKey).Dispose();
+                }
+            }
+            // TrimEnd with no characters trims white space, which drops the final NewLine. If the
+            // key is missing or nothing matches, the result is an empty string.
+            empty = empty.TrimEnd(Array.Empty<char>());
+            return empty;
+        }
+
+        private void OnPathLinkClick(object a, RoutedEventArgs e)
+        {
+            // Shared by all three folder links. It needs the XAML shape Hyperlink >
+            // InlineUIContainer > TextBlock; with any other shape the click does nothing. The
+            // shown path text is the target that gets launched.
+            if (a is Hyperlink hyperlink && hyperlink.Inlines.FirstInline is InlineUIContainer inlineUIContainer && inlineUIContainer
+                .Child is TextBlock textBlock)
+            {
+                ShellHelper.LaunchProcess(MainDialogController.MainWindow, textBlock.Text, string.Empty, true);
+            }
+        }
+    }
+}
