@@ -1,0 +1,11 @@
+using System;
+
+namespace App.ConsoleHost
+{
+    /// <summary>
+    /// The event data of FirstEventHandler; nothing reads a member of it.
+    /// </summary>
+    internal class ProcessExceptionEventArgs : EventArgs
+    {
+    }
+}
