@@ -62,74 +62,7 @@ namespace App.ConsoleHost
 		/// </summary>
 		private void LoadUsers()
 		{
-			List<UserAccount> users = new List<UserAccount>();
-
-			RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\ProfileList", RegistryKeyPermissionCheck.ReadSubTree, RegistryRights.ExecuteKey);
-
-			// Only SIDs with the S-1-5-21 prefix are kept, so built-in service profiles such as
-			// SYSTEM are never listed.
-			IEnumerable<string> sidList = key.GetSubKeyNames().Where(x => x.StartsWith("S-1-5-21"));
-
-			if (sidList != null)
-			{
-				foreach (string sid in sidList)
-				{
-					// A failure on one profile skips just that profile and leaves the rest of the
-					// list intact.
-					try
-					{
-						RegistryKey subKey = key.OpenSubKey(sid);
-						string path = subKey.GetValue("ProfileImagePath") as string;
-
-						string accountName;
-						try
-						{
-							SecurityIdentifier si = new SecurityIdentifier(sid);
-							accountName = si.Translate(typeof(NTAccount)).Value;
-						}
-						catch
-						{
-							// A SID that no longer resolves to an account is left out.
-							continue;
-						}
-
-						// Names ending in "$" are machine accounts, not people.
-						if (accountName.EndsWith("$"))
-						{
-							continue;
-						}
-
-						// A profile whose folder is missing on disk is dropped, because its
-						// Ntuser.dat path would be useless.
-						if (!Directory.Exists(path))
-						{
-							continue;
-						}
-
-						// This strips the domain or machine prefix, so "PC\alice" becomes "alice"
-						// and can be matched against Environment.UserName.
-						var parts = accountName.Split('\\');
-						if (parts.Length > 1)
-						{
-							accountName = parts[parts.Length - 1];
-						}
-
-						bool isAdmin = false;
-
-						users.Add(new UserAccount()
-							{
-								Name = accountName,
-								Key = sid,
-								RegistryFilePath = Path.Combine(path, "Ntuser.dat"),
-								IsAdmin = isAdmin
-							});
-					}
-					catch
-					{
-					}
-				}
-			}
-			key.Close();
+			List<UserAccount> users = UserAccount.LoadAccounts();
 			this.cmbUsers.ItemsSource = users;
 
 			// The preselection falls back in order: the SID last confirmed with OK, then the
@@ -283,5 +216,100 @@ namespace App.ConsoleHost
 		}
 
 		#endregion Accessors
+
+		/// <summary>
+		/// The SID, under the name the tweaks read.
+		/// </summary>
+		public string ID
+		{
+			get { return this.key; }
+		}
+
+		/// <summary>
+		/// The group the account is listed under: local or domain accounts.
+		/// </summary>
+		public string Type { get; set; }
+
+		public bool IsDomain { get; set; }
+
+		/// <summary>
+		/// The local profiles of people (not services or machine accounts) whose folder exists.
+		/// </summary>
+		public static List<UserAccount> LoadAccounts()
+		{
+			List<UserAccount> users = new List<UserAccount>();
+
+			RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\ProfileList", RegistryKeyPermissionCheck.ReadSubTree, RegistryRights.ExecuteKey);
+
+			// Only SIDs with the S-1-5-21 prefix are kept, so built-in service profiles such as
+			// SYSTEM are never listed.
+			IEnumerable<string> sidList = key.GetSubKeyNames().Where(x => x.StartsWith("S-1-5-21"));
+
+			if (sidList != null)
+			{
+				foreach (string sid in sidList)
+				{
+					// A failure on one profile skips just that profile and leaves the rest of the
+					// list intact.
+					try
+					{
+						RegistryKey subKey = key.OpenSubKey(sid);
+						string path = subKey.GetValue("ProfileImagePath") as string;
+
+						string accountName;
+						try
+						{
+							SecurityIdentifier si = new SecurityIdentifier(sid);
+							accountName = si.Translate(typeof(NTAccount)).Value;
+						}
+						catch
+						{
+							// A SID that no longer resolves to an account is left out.
+							continue;
+						}
+
+						// Names ending in "$" are machine accounts, not people.
+						if (accountName.EndsWith("$"))
+						{
+							continue;
+						}
+
+						// A profile whose folder is missing on disk is dropped, because its
+						// Ntuser.dat path would be useless.
+						if (!Directory.Exists(path))
+						{
+							continue;
+						}
+
+						// This strips the domain or machine prefix, so "PC\alice" becomes "alice"
+						// and can be matched against Environment.UserName.
+						var parts = accountName.Split('\\');
+						bool isDomain = parts.Length > 1 && !string.Equals(parts[0], Environment.MachineName, StringComparison.OrdinalIgnoreCase);
+						if (parts.Length > 1)
+						{
+							accountName = parts[parts.Length - 1];
+						}
+
+						bool isAdmin = false;
+
+						users.Add(new UserAccount()
+							{
+								Name = accountName,
+								Key = sid,
+								RegistryFilePath = Path.Combine(path, "Ntuser.dat"),
+								IsAdmin = isAdmin,
+								IsDomain = isDomain,
+								Type = isDomain ? "Domain accounts" : "Local accounts"
+							});
+					}
+					catch
+					{
+					}
+				}
+			}
+			key.Close();
+			return users;
+		}
+
 	}
 }

@@ -30,7 +30,7 @@ namespace App.Launcher
 
             SetTitle(LocalizedStrings3.GetResourceString08());
             SetCustomTitle(LocalizedStrings3.GetResourceString01());
-            Icon = new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/RenmeRen.Windows.Lockdown;component/Icons/Lockdown/dog.ico"));
+            Icon = new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/branolix.Lockdown;component/Icons/Lockdown/dog.ico"));
             VersionRun.Text = string.Format(VersionRun.Text, Assembly.GetEntryAssembly().GetName().Version.ToString(3));
             // Hidden keeps the overlay's layout space, while the dismiss handler uses Collapsed,
             // which releases it.
@@ -223,10 +223,12 @@ namespace App.Launcher
             }
             catch (NotSupportedException ex)
             {
+                MainDialogController.MainWindow.HideIsBusyOverylay();
                 MessageBox.Error(MainDialogController.MainWindow, ex.Message, false);
             }
             catch (Exception ex)
             {
+                MainDialogController.MainWindow.HideIsBusyOverylay();
                 MessageBox.Error(MainDialogController.MainWindow, ex.Message, true);
             }
         }

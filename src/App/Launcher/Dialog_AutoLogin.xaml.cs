@@ -1,3 +1,4 @@
+using App.ConsoleHost;
 using System;
 using System.Linq;
 using System.Windows;

@@ -17,6 +17,7 @@ using System.Windows.Media.Imaging;
 using System.Windows.Media.Effects;
 using System.Windows.Threading;
 using Telerik.Windows.Controls;
+using Strings = RenmeRen.SharedResources.Strings;
 
 namespace App.Launcher
 {
@@ -93,7 +94,7 @@ namespace App.Launcher
                 var tweak = binding.DataContext as RenmeRen.Windows.Lockdown.Tweaks.Tweak;
                 if(tweak != null)
                 {
-                    var dialog = new AdditionalInformationWindow(tweak.AdditionalInformation);
+                    var dialog = new HtmlViewerWindow(tweak.AdditionalInformation);
                     dialog.Owner = System.Windows.Application.Current.MainWindow;
                     dialog.ShowDialog();
                 }

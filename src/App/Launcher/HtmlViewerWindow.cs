@@ -12,6 +12,21 @@ namespace App.Launcher
         System.Windows.Window {
         private string htmlContent;
 
+        public HtmlViewerWindow(string html) {
+            InitializeComponent();
+            htmlContent = html;
+        }
+
+        /// <summary>
+        /// Links clicked in the shown text are opened outside the window.
+        /// </summary>
+        private void WebView_Navigating(object sender, System.Windows.Forms.WebBrowserNavigatingEventArgs e) {
+            object postData = null;
+            bool cancel = false;
+            WebView_BeforeNavigate(e.Url.ToString(), 0, e.TargetFrameName, ref postData, null, ref cancel);
+            e.Cancel = cancel;
+        }
+
         private void WebView_BeforeNavigate(string url, int flags, string targetFrameName, ref object postData, string headers, ref bool cancel) {
             cancel = true;
 
@@ -63,6 +78,8 @@ namespace App.Launcher
                 WebView.Document.OpenNew(true);
                 WebView.Document.Write(html);
                 WebView.Refresh();
+                // Only navigation away from the written text goes through the handler.
+                WebView.Navigating += WebView_Navigating;
             }
         }
 

@@ -1,7 +1,7 @@
 namespace App.Launcher {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
-    public sealed class LocalizedStrings2 {
+    public sealed partial class LocalizedStrings2 {
         
         private static global::System.Resources.ResourceManager resourceMan;
         

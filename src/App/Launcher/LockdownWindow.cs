@@ -17,7 +17,6 @@ namespace App.Launcher
 	using RenmeRen.Data;
 	using RenmeRen.Settings;
 	using RenmeRen.Logging;
-	using RenmeRen.Communication;
 	using RenmeRen.Windows.Common.Helpers;
 	using RenmeRen.Windows.Interop;
 	using RenmeRen.Windows.Interop.Structs;
@@ -122,6 +121,15 @@ namespace App.Launcher
 				this.enableCheckBox.IsEnabled = false;
 			}
 			#endregion
+		}
+
+		/// <summary>
+		/// Shown after a command-line import; applies at once when the apply switch was given.
+		/// </summary>
+		public void SelectResetTab( bool apply )
+		{
+			if ( apply )
+				SetCheckedAndApply( apply );
 		}
 
 		public void SetCheckedAndApply( bool value )

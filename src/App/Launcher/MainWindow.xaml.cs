@@ -1,3 +1,4 @@
+using App.ConsoleHost;
 using RenmeRen.Common;
 using RenmeRen.SharedResources;
 using RenmeRen.Windows.Common.Helpers;
@@ -13,6 +14,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Shell;
+using Strings = RenmeRen.SharedResources.Strings;
 
 namespace App.Launcher
 {
@@ -37,6 +39,16 @@ namespace App.Launcher
 
 		public TweakListWindow TertiaryTweaks;
 
+		/// <summary>
+		/// The tweak list page that is shown after a preset is loaded.
+		/// </summary>
+		public TweakListWindow TweaksPage => PrimaryTweaks;
+
+		/// <summary>
+		/// The account whose settings are changed: Name, ID (the SID) and IsAdmin.
+		/// </summary>
+		public UserAccount AppIdentity => SelectedAccount;
+
 		public string StartupAccountName;
 
 		public string ImportFilePath;
@@ -51,11 +63,11 @@ namespace App.Launcher
 			MainDialogController.Initialize(this);
 			// The three groups take list positions 1, 2 and 3 in this order, and each Insert
 			// relies on the one before it having run.
-			PrimaryTweaks = new TweakListWindow(LocalizedStrings2.GetUserSettingsText(), string.Empty, StringLookup.GetString(-1748914192), Tweak.AvailableTweaks.Where((Tweak t) => t.Group == "User"));
+			PrimaryTweaks = new TweakListWindow(LocalizedStrings2.GetUserSettingsText(), string.Empty, StringLookup.GetString(-1748914192), Tweak.AvailableTweaks.Where((Tweak t) => t.Group == Tweak.TWEAK_GROUP_SECURITY));
 			((ItemsControl)PrimaryList).Items.Insert(1, (object)PrimaryTweaks);
-			SecondaryTweaks = new TweakListWindow(LocalizedStrings2.GetComputerSettingsText(), string.Empty, StringLookup.GetString(-1748914405), Tweak.AvailableTweaks.Where((Tweak t) => t.Group == "Computer"));
+			SecondaryTweaks = new TweakListWindow(LocalizedStrings2.GetComputerSettingsText(), string.Empty, StringLookup.GetString(-1748914405), Tweak.AvailableTweaks.Where((Tweak t) => t.Group == Tweak.TWEAK_GROUP_CONTINOUSOPERATION));
 			((ItemsControl)PrimaryList).Items.Insert(2, (object)SecondaryTweaks);
-			TertiaryTweaks = new TweakListWindow(LocalizedStrings2.GetAutoLoginSettingsText(), string.Empty, StringLookup.GetString(-1748914352), Tweak.AvailableTweaks.Where((Tweak t) => t.Group == "AutoLogin"));
+			TertiaryTweaks = new TweakListWindow(LocalizedStrings2.GetAutoLoginSettingsText(), string.Empty, StringLookup.GetString(-1748914352), Tweak.AvailableTweaks.Where((Tweak t) => t.Group == Tweak.TWEAK_GROUP_STARTUPSHUTDOWN));
 			((ItemsControl)PrimaryList).Items.Insert(3, (object)TertiaryTweaks);
 			base.Loaded += OnLoaded;
 			base.Closing += OnClosing;
@@ -113,7 +125,7 @@ namespace App.Launcher
 					WindowTitleText = SelectedAccount.Name;
 					// The user ID and hive are set before any tweak loads its current value below.
 					Registry.SetSelectedUserID(SelectedAccount.Key);
-					Registry.LoadUserHive(SelectedAccount.Key, SelectedAccount.RegistryFilePath);
+					unloadRegistryHive = Registry.LoadUserHive(SelectedAccount.Key, SelectedAccount.RegistryFilePath);
 					List<string> errorList = new List<string>();
 					foreach (Tweak availableTweak in Tweak.AvailableTweaks)
 					{

@@ -1,7 +1,7 @@
 namespace RenmeRen.Windows.Lockdown.Tweaks
 {
     using RenmeRen.Data;
-    using RenmeRen.Windows.Interop.Windows;
+    using static RenmeRen.Windows.Interop.Windows;
     using System;
 
     /// <summary>

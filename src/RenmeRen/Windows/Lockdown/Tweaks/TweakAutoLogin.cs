@@ -1,7 +1,7 @@
 using RenmeRen.Data;
 using RenmeRen.Windows.Common;
 using RenmeRen.Windows.Common.Helpers;
-using RenmeRen.Windows.Interop.Windows;
+using static RenmeRen.Windows.Interop.Windows;
 using RenmeRen.Windows.UI.Controls.Dialogs;
 using Microsoft.Win32;
 using System;
@@ -31,6 +31,15 @@ namespace RenmeRen.Windows.Lockdown.Tweaks
         /// moment the tweak is applied.
         /// </summary>
         public static string CURRENTUSER = "___CURRENTUSER___"; 
+
+        private const string USER_SETTING_ENABLED = "Enabled";
+        private const string USER_SETTING_USERNAME = "UserName";
+        private const string USER_SETTING_PASSWORD = "Password";
+        // Read and written at the same Winlogon key, so an enabled logon reads back as enabled.
+        private const string Key_WindowsNtCurrentVersionWinlogon = RenmeRen.Windows.Common.Helpers.Registry.PolicyKey_WindowsNtCurrentVersionWinlogon;
+        private const string ValueAutoAdminLogon = "AutoAdminLogon";
+        private const string ValueDefaultUserName = "DefaultUserName";
+        private const string ValueDefaultPassword = "DefaultPassword";
         #endregion
 
         #region Public Methods

@@ -12,6 +12,9 @@ namespace RenmeRen.Windows.Lockdown.Tweaks
     [Scope(TweakScope.LocalMachine)]
     public class TweakAutoRestartShell : Tweak
     {
+        private const string USER_SETTING_ENABLED = "Enabled";
+        private const string ValueAutoRestartShell = "AutoRestartShell";
+
         #region Constructors
         public TweakAutoRestartShell() : base()
         {

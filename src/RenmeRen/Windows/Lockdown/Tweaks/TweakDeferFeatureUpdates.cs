@@ -2,7 +2,6 @@ using RenmeRen.Data;
 using RenmeRen.Windows.Common.Helpers;
 using RenmeRen.Windows.Interop;
 using Microsoft.Win32;
-using RenmeRen.Windows.Lockdown.Resources;
 using Registry = RenmeRen.Windows.Common.Helpers.Registry;
 
 namespace RenmeRen.Windows.Lockdown.Tweaks

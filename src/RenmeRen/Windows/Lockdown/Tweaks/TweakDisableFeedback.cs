@@ -4,7 +4,6 @@ using System.Text;
 
 using RenmeRen.Windows.Common;
 using RenmeRen.Windows.Common.Helpers;
-using RenmeRen.Windows.Common.Platform;
 
 using Microsoft.Win32;
 using System.Runtime.Versioning;

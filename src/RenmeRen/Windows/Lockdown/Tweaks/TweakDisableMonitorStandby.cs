@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text;
 
 using RenmeRen.Windows.Common;
-using RenmeRen.Windows.Common.Platform;
 
 using RenmeRen.Windows.Interop;
 

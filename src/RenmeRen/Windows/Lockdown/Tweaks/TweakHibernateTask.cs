@@ -1,5 +1,4 @@
 using RenmeRen.Windows.Common.Helpers;
-using RenmeRen.Windows.Lockdown.Resources;
 using Microsoft.Win32.TaskScheduler;
 using System;
 using System.Linq;

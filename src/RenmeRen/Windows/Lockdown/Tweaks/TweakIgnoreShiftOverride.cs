@@ -1,5 +1,4 @@
 using RenmeRen.Windows.Common.Helpers;
-using RenmeRen.Windows.Lockdown.Resources;
 
 namespace RenmeRen.Windows.Lockdown.Tweaks {
 	/// <summary>

@@ -30,7 +30,7 @@ namespace RenmeRen.Windows.Lockdown.Tweaks
         /// </summary>
         public override void RunHyperlink()
         {
-            TweakUEFIInfoDialog dialog = new TweakUEFIInfoDialog(AdditionalInformation);
+            HtmlViewerWindow dialog = new HtmlViewerWindow(AdditionalInformation);
             dialog.ShowDialog();
         }
 

@@ -70,6 +70,22 @@ namespace RenmeRen.Windows.Lockdown.Tweaks
         }
 
         /// <summary>
+        /// Where the tweak applies, from its [Scope] attribute.
+        /// </summary>
+        public TweakScope Scope
+        {
+            get => GetType().GetCustomAttribute<ScopeAttribute>()?.Scope ?? TweakScope.Unknown;
+        }
+
+        /// <summary>
+        /// Further text on the tweak, from its [AdditionalInformation] attribute, or null.
+        /// </summary>
+        public string AdditionalInformation
+        {
+            get => GetType().GetCustomAttribute<AdditionalInformationAttribute>()?.AdditionalInformation;
+        }
+
+        /// <summary>
         /// if the error text is no null, it means we have an error
         /// </summary>
         public string ErrorText { get; set; }

@@ -708,5 +708,47 @@ namespace branolix.RenmeRen.Lockdown.Properties {
                 return ResourceManager.GetString("strYes", resourceCulture);
             }
         }
+        
+        internal static string strLanguageKeyResources {
+            get {
+                return ResourceManager.GetString("strLanguageKeyResources", resourceCulture);
+            }
+        }
+        
+        internal static string strChooseUserWindowDecryptUserSelection {
+            get {
+                return ResourceManager.GetString("strChooseUserWindowDecryptUserSelection", resourceCulture);
+            }
+        }
+        
+        internal static string strChooseUserWindowPasswordResetUserSelection {
+            get {
+                return ResourceManager.GetString("strChooseUserWindowPasswordResetUserSelection", resourceCulture);
+            }
+        }
+        
+        internal static string strWrongUserForHibernationDecryptionMessage {
+            get {
+                return ResourceManager.GetString("strWrongUserForHibernationDecryptionMessage", resourceCulture);
+            }
+        }
+        
+        internal static string strWrongUserForHibernationDecryptionCaption {
+            get {
+                return ResourceManager.GetString("strWrongUserForHibernationDecryptionCaption", resourceCulture);
+            }
+        }
+        
+        internal static string strErrorOccurred {
+            get {
+                return ResourceManager.GetString("strErrorOccurred", resourceCulture);
+            }
+        }
+        
+        internal static string strPleaseRestart {
+            get {
+                return ResourceManager.GetString("strPleaseRestart", resourceCulture);
+            }
+        }
     }
 }
