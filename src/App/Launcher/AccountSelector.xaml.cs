@@ -2,6 +2,7 @@ using RenmeRen.Windows.Lockdown.Tweaks;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
+using App.ConsoleHost;
 
 namespace App.Launcher
 {

@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using RenmeRen.Windows.UI.Controls;
 using RenmeRen.Windows.UI.Controls.Dialogs;
+using Strings = RenmeRen.SharedResources.Strings;
 
 namespace App.Launcher
 {
