@@ -190,7 +190,7 @@ namespace RenmeRen.Windows.Lockdown.Tweaks
             var shellTweak = tweaks.Where(a => a.GetType() == typeof(TweakWindowsShell)).FirstOrDefault();
             // RenmeRen must not be selected as shell in TweakWindowsShell while this tweak is
             // used.
-            if (shellTweak != null && shellTweak.Settings.UserSettings["SelectedApplication"].GetValue<string>(null) == TweakWindowsShell.RENMEREN)
+            if (shellTweak != null && shellTweak.Settings.UserSettings["MBFFLT_WindowsShell_Value"].GetValue<string>(null) == TweakWindowsShell.RENMEREN)
             {
                 return LocalizedStrings2.AutoStartValidateRenmerenMustNotBeShell();
             }

@@ -125,7 +125,7 @@ namespace RenmeRen.Windows.Lockdown.Tweaks
             // Only the first TweakAutoStart in the list is checked. The RENMEREN shell is
             // rejected while that option's dashboard start-up is on.
             Tweak tweak = tweaks.Where(a => a.GetType() == typeof(TweakAutoStart)).FirstOrDefault();
-            if ((tweak != null) && (tweak.Settings.UserSettings["MBFFLT_AutoStart_DashboardStartUpStatus"].GetValue<Boolean>(false) == true))
+            if ((tweak != null) && (tweak.Settings.UserSettings["AutostartAutoRun"].GetValue<Boolean>(false) == true))
             {
                 if (wShellSetting == RENMEREN)
                 {
