@@ -138,6 +138,15 @@ namespace App.Launcher
         }
 
 
+        /// <summary>
+        /// A password box cannot be bound: each change is stored, encrypted, in its setting.
+        /// </summary>
+        private void OnPasswordChanged(object sender, RoutedEventArgs e)
+        {
+            var box = (System.Windows.Controls.PasswordBox)sender;
+            (box.DataContext as RenmeRen.Settings.Setting)?.SetValue(new RenmeRen.Data.EncryptedString { Decrypted = box.Password });
+        }
+
         private void Hyperlink_Click(object sender, RoutedEventArgs e)
         {
             var binding = sender as Hyperlink;

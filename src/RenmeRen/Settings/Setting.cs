@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
 using RenmeRen.Data;
@@ -11,7 +12,7 @@ namespace RenmeRen.Settings
     /// Type names the kind of value: bool, string, TimeSpan, EnumValue, OptionList or
     /// EncryptedString.
     /// </summary>
-    public class Setting
+    public class Setting : INotifyPropertyChanged
     {
         private static readonly Dictionary<string, Type> Types = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase)
         {
@@ -35,6 +36,23 @@ namespace RenmeRen.Settings
         public string Type { get; }
 
         public string Value { get; private set; }
+
+        /// <summary>
+        /// The entries a setting of type EnumValue or OptionList chooses from.
+        /// </summary>
+        public IList<string> Options { get; set; }
+
+        /// <summary>
+        /// The value as the setting editors show it: a bool for a bool setting, else the text
+        /// form. Setting it goes through SetValue.
+        /// </summary>
+        public object EditableValue
+        {
+            get { return GetSettingsType() == typeof(bool) ? GetValue(false) : (object)Value; }
+            set { SetValue(value); }
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
 
         public Type GetSettingsType()
         {
@@ -71,6 +89,7 @@ namespace RenmeRen.Settings
                     Value = Convert.ToString(value, CultureInfo.InvariantCulture);
                     break;
             }
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(EditableValue)));
             Settings.OnSettingChanged(this);
         }
 

@@ -49,11 +49,12 @@ namespace RenmeRen.Settings
                 string key = (string)element.Attribute("Key");
                 string type = (string)element.Attribute("Type");
                 string value = (string)element.Attribute("Value");
+                string[] options = ((string)element.Attribute("Options"))?.Split('|');
                 if (asDefaults)
                 {
-                    settings.DefaultSettings.Set(new Setting(key, type, value));
-                    settings.UserSettings.Set(new Setting(key, type, value));
-                    settings.InitialUserSettings.Set(new Setting(key, type, value));
+                    settings.DefaultSettings.Set(new Setting(key, type, value) { Options = options });
+                    settings.UserSettings.Set(new Setting(key, type, value) { Options = options });
+                    settings.InitialUserSettings.Set(new Setting(key, type, value) { Options = options });
                     continue;
                 }
                 foreach (SettingCollection collection in new[] { toUserSettings ? settings.UserSettings : null, toInitialUserSettings ? settings.InitialUserSettings : null })

@@ -86,6 +86,14 @@ namespace RenmeRen.Windows.Lockdown.Tweaks
         }
 
         /// <summary>
+        /// The text of the tweak's link, from its [HyperlinkText] attribute, or null.
+        /// </summary>
+        public string HyperlinkText
+        {
+            get => GetType().GetCustomAttribute<HyperlinkTextAttribute>()?.Text;
+        }
+
+        /// <summary>
         /// if the error text is no null, it means we have an error
         /// </summary>
         public string ErrorText { get; set; }
