@@ -301,7 +301,8 @@ namespace App.Launcher
 			}
 			catch( Exception )
 			{
-
+				// A failure outside a single tweak still makes the run fail.
+				hasErrors = true;
 			}
 			finally
 			{
