@@ -1,19 +1,13 @@
 namespace branolix.m.Common
 {
     /// <summary>
-    /// The older version's Windows versions, numbered as RenmeRen.Windows.Interop.Windows.WindowsVersion.
+    /// The older version's Windows versions: the same numbers as
+    /// RenmeRen.Windows.Interop.Windows.WindowsVersion, of which only these are named here.
     /// </summary>
     public enum WindowsVersion
     {
-        Unknown = 0,
-        WindowsXP = 1,
-        WindowsXP64 = 2,
         WindowsVista = 3,
-        Windows7 = 7,
-        Windows8 = 8,
-        Windows81 = 9,
-        Windows10 = 10,
-        Windows11 = 11
+        Windows8 = 8
     }
 
     public static class Windows
