@@ -45,13 +45,21 @@ namespace RenmeRen.Windows.UI.Controls.Dialogs
         protected override void OnInitialized(System.EventArgs e)
         {
             base.OnInitialized(e);
+            Content = new Grid { Children = { DockBesideContent(feedbackButton, Dock.Top), busyOverlay } };
+        }
+
+        /// <summary>
+        /// Takes the window's content out and returns it in a panel with the element docked beside it.
+        /// </summary>
+        protected DockPanel DockBesideContent(UIElement element, Dock dock)
+        {
             object content = Content;
             Content = null;
-            DockPanel body = new DockPanel();
-            DockPanel.SetDock(feedbackButton, Dock.Top);
-            body.Children.Add(feedbackButton);
-            body.Children.Add(content as UIElement ?? new ContentPresenter { Content = content });
-            Content = new Grid { Children = { body, busyOverlay } };
+            DockPanel panel = new DockPanel();
+            DockPanel.SetDock(element, dock);
+            panel.Children.Add(element);
+            panel.Children.Add(content as UIElement ?? new ContentPresenter { Content = content });
+            return panel;
         }
 
         protected virtual void OnFeedbackButtonClicked()
