@@ -11,13 +11,13 @@ using System.Windows;
 public static class ShellHelper
 {
     /// <summary>
-    /// The full path of the RenmeRen player, which is installed beside this program, or null
-    /// when it is not there.
+    /// The full path of the RenmeRen player, which is installed beside this program, or an
+    /// empty string when it is not there.
     /// </summary>
     public static string GetInstallDirectory()
     {
         string path = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), RenmeRen.SharedResources.Consts.Player.FILENAME_EXE);
-        return File.Exists(path) ? path : null;
+        return File.Exists(path) ? path : string.Empty;
     }
 
     /// <summary>

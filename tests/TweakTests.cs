@@ -75,6 +75,15 @@ namespace Lockdown.Tests
         }
 
         [Fact]
+        public void CustomShellOfTheChosenUserLoadsBackAsItsCommand()
+        {
+            Registry.SetValue(Registry.SelectedUser, Registry.PolicyKey_WindowsNtCurrentVersionWinlogon, "Shell", @"C:\Kiosk\kiosk.exe", Microsoft.Win32.RegistryValueKind.String);
+            var tweak = new TweakWindowsShell();
+            tweak.LoadCurrentValue();
+            Assert.Equal(@"C:\Kiosk\kiosk.exe", tweak.Settings.UserSettings["MBFFLT_WindowsShell_Value"].GetValue<string>(null));
+        }
+
+        [Fact]
         public void AutoLoginWritesAndReadsTheSameWinlogonKey()
         {
             var tweak = new TweakAutoLogin();
