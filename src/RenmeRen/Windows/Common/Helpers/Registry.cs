@@ -13,22 +13,39 @@ namespace RenmeRen.Windows.Common.Helpers
 
         private static string selectedUserId;
 
+        private static RegistryKey selectedUserKey;
+
         public static RegistryKey LocalMachine
         {
             get { return Microsoft.Win32.Registry.LocalMachine; }
         }
 
         /// <summary>
-        /// Opened on each use, since the user's hive may be loaded after the user is chosen.
+        /// Opened on first use, since the user's hive is loaded after the user is chosen, and kept
+        /// open until another user is chosen or the hive is unloaded.
         /// </summary>
         public static RegistryKey SelectedUser
         {
-            get { return selectedUserId == null ? null : Microsoft.Win32.Registry.Users.OpenSubKey(selectedUserId, true); }
+            get
+            {
+                if (selectedUserKey == null && selectedUserId != null)
+                {
+                    selectedUserKey = Microsoft.Win32.Registry.Users.OpenSubKey(selectedUserId, true);
+                }
+                return selectedUserKey;
+            }
         }
 
         public static void SetSelectedUserID(string sid)
         {
+            CloseSelectedUser();
             selectedUserId = sid;
+        }
+
+        private static void CloseSelectedUser()
+        {
+            selectedUserKey?.Close();
+            selectedUserKey = null;
         }
 
         /// <summary>

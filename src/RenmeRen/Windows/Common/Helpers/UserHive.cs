@@ -32,6 +32,7 @@ namespace RenmeRen.Windows.Common.Helpers
 
         public static void UnloadUserHive(string sid)
         {
+            CloseSelectedUser();
             int error = Methods.RegUnLoadKey(Methods.HKEY_USERS, sid);
             if (error != 0)
             {
