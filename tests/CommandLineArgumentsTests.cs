@@ -9,8 +9,9 @@ namespace Lockdown.Tests
         {
             // MainWindow.ParseParameters reads Environment.GetCommandLineArgs(): the program first.
             var parameters = new RenmeRen.Common.CommandLineArguments(new[] { "branolix.Lockdown.exe", "kiosk.xml", "/user:kiosk", "/apply" });
-            Assert.Equal(4, parameters.Count);
+            Assert.Equal(2, parameters.Count);
             Assert.Equal("kiosk.xml", parameters.GetParameterFromIndex(1).Key);
+            Assert.Equal(1, new RenmeRen.Common.CommandLineArguments(new[] { "branolix.Lockdown.exe", "/user:kiosk" }).Count);
             Assert.Equal("kiosk", parameters["/user"]);
             Assert.Equal(string.Empty, parameters["/APPLY"]);
             Assert.Null(parameters["/silent"]);

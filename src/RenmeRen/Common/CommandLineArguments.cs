@@ -40,14 +40,20 @@ namespace RenmeRen.Common
             }
         }
 
+        /// <summary>
+        /// The number of positional tokens; switches are read through the indexer.
+        /// </summary>
         public int Count
         {
-            get { return parameters.Count; }
+            get { return parameters.Count(p => !IsSwitch(p.Key)); }
         }
 
+        /// <summary>
+        /// The positional token at the index, counting positional tokens only.
+        /// </summary>
         public KeyValuePair<string, string> GetParameterFromIndex(int index)
         {
-            return parameters[index];
+            return parameters.Where(p => !IsSwitch(p.Key)).ElementAt(index);
         }
 
         private static bool IsSwitch(string token)
