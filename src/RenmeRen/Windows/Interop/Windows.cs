@@ -16,7 +16,7 @@ namespace RenmeRen.Windows.Interop
             Windows8 = 8,
             Windows81 = 9,
             Windows10 = 10,
-            Windows11 = 11
+            Windows11 = 20
         }
 
         /// <summary>

@@ -8,9 +8,9 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
         /// <summary>
         /// Task names are this prefix plus the user's SID.
         /// </summary>
-        public const string C_PREFIX_TASK_SNMPSHUTDOWN = "RenmeRenLockdown_Restart_";
+        public const string C_PREFIX_TASK_SNMPSHUTDOWN = "MBFFLT_SNMPShutdown_Schedule_";
 
-        public const string C_PREFIX_TASK_WOL = "RenmeRenLockdown_Shutdown_";
+        public const string C_PREFIX_TASK_WOL = "MBFFLT_WoL_Schedule_";
 
         /// <summary>
         /// The key of a tweak's task description in the message resources: {0} is the class name.
