@@ -8,8 +8,8 @@ using MessageBox = RenmeRen.Windows.UI.Controls.Dialogs.MessageBox;
 
 public sealed class RebootTool : SystemToolItem
 {
-    public RebootTool(String strName, String strDescription, String strIconPath)
-        : base(strName, strDescription, strIconPath, null, null, false, true)
+    public RebootTool(String icon, String name, String group)
+        : base(icon, name, group, null, null, false, true)
     {
     }
 

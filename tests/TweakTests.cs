@@ -48,6 +48,12 @@ namespace Lockdown.Tests
             tweak.Settings.UserSettings["Enabled"].SetValue(false);
             tweak.ResetToDefault();
             Assert.True(tweak.IsDefault);
+
+            // Windows reads the Cortana policy from the plain Policies key on a 64-bit system too.
+            var cortana = new TweakDisableCortana();
+            cortana.Settings.UserSettings["Disable"].SetValue(true);
+            cortana.Apply();
+            Assert.Equal(0, Registry.GetValue(Registry.LocalMachine, @"SOFTWARE\Policies\Microsoft\Windows\Windows Search", "AllowCortana"));
         }
 
         [Fact]
@@ -72,6 +78,12 @@ namespace Lockdown.Tests
             reloaded.Settings.UserSettings["Drives"].SetValue(new RenmeRen.Settings.OptionList());
             reloaded.Apply();
             Assert.Null(Registry.GetValue(Registry.SelectedUser, explorer, "NoDrives"));
+
+            // Masks set by another tool load as their union.
+            Registry.SetValue(Registry.SelectedUser, explorer, "NoDrives", 4, Microsoft.Win32.RegistryValueKind.DWord);
+            Registry.SetValue(Registry.SelectedUser, explorer, "NoViewOnDrive", 8, Microsoft.Win32.RegistryValueKind.DWord);
+            reloaded.LoadCurrentValue();
+            Assert.Equal(new[] { "C", "D" }, reloaded.Settings.UserSettings["Drives"].GetValue<RenmeRen.Settings.OptionList>(null));
         }
 
         [Fact]
@@ -81,6 +93,11 @@ namespace Lockdown.Tests
             var tweak = new TweakWindowsShell();
             tweak.LoadCurrentValue();
             Assert.Equal(@"C:\Kiosk\kiosk.exe", tweak.Settings.UserSettings["MBFFLT_WindowsShell_Value"].GetValue<string>(null));
+
+            // An empty setting applies the standard shell.
+            tweak.Settings.UserSettings["MBFFLT_WindowsShell_Value"].SetValue(string.Empty);
+            tweak.Apply();
+            Assert.Equal("explorer.exe", Registry.GetValue(Registry.SelectedUser, Registry.PolicyKey_WindowsNtCurrentVersionWinlogon, "Shell"));
         }
 
         [Fact]

@@ -134,7 +134,7 @@ namespace App.Launcher
 
 		public void SetCheckedAndApply( bool value )
 		{
-			this.enableCheckBox.IsChecked	= !value;
+			this.enableCheckBox.IsChecked	= value;
 			// Runs the same path as the apply button, with no routed event args.
 			ApplyTweaks( this, null );
 		}

@@ -57,8 +57,8 @@ namespace RenmeRen.Windows.Lockdown.Tweaks
                 Microsoft.Win32.TaskScheduler.Task task = taskService.FindTask("MBFFLT_Autostart", true);
                 if (task == null) task = taskService.FindTask("MBFFLT_Autostart_" + MainDialogController.MainWindow.AppIdentity.ID, true);
                 // The task only counts as applied when it is enabled and its principal matches the
-                // identity's Name; otherwise both settings are reset below.
-                if (task != null && task.Enabled && ShellHelper.PathsMatch(task.Definition.Principal.UserId, MainDialogController.MainWindow.AppIdentity.Name))
+                // identity's ID, the user Apply registers it for; otherwise both settings are reset below.
+                if (task != null && task.Enabled && ShellHelper.PathsMatch(task.Definition.Principal.UserId, MainDialogController.MainWindow.AppIdentity.ID))
                 {
                     // Only the first trigger is checked, and it must be a logon trigger, or the
                     // task is treated as not applied.

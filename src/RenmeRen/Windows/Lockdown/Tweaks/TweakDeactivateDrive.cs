@@ -51,9 +51,9 @@ namespace RenmeRen.Windows.Lockdown.Tweaks
                 return;
             }
 
-            // The larger mask is taken, not the union: NoDrives 4 (C) and NoViewOnDrive 8 (D) give
-            // 8, so only D is loaded.
-            int drives = Math.Max(noDrives ?? 0, noViewOnDrive ?? 0);
+            // The union of both masks is taken: NoDrives 4 (C) and NoViewOnDrive 8 (D) give 12, so
+            // C and D are loaded.
+            int drives = (noDrives ?? 0) | (noViewOnDrive ?? 0);
 
             OptionList drivesList = NumberToDriveChars(drives);
 

@@ -36,11 +36,9 @@ namespace RenmeRen.Windows.Lockdown.Tweaks
         /// </summary>
         public override void LoadCurrentValue()
         {
-            // On a 64-bit OS the WOW6432Node key is used. Apply picks the path the same way, so
-            // both methods always touch the same key.
-            string rootKey = @"SOFTWARE\WOW6432Node\Policies\Microsoft\Windows\Windows Search";
-            if (!Environment.Is64BitOperatingSystem)
-                rootKey = @"SOFTWARE\Policies\Microsoft\Windows\Windows Search";
+            // Windows reads the policy from this key on 32-bit and 64-bit systems alike. Apply uses
+            // the same path, so both methods always touch the same key.
+            string rootKey = @"SOFTWARE\Policies\Microsoft\Windows\Windows Search";
 
             int? allowCortana = (int?)Registry.GetValue(Registry.LocalMachine, rootKey, "AllowCortana");
             // Disable true corresponds to AllowCortana 0. A missing value, or any other value,
@@ -64,11 +62,9 @@ namespace RenmeRen.Windows.Lockdown.Tweaks
         /// Values of other tweaks are not taken into account.</remarks>
         public override void Apply()
         {
-            // This must stay in step with the path choice in LoadCurrentValue, or the applied
-            // value will not be read back.
-            string rootKey = @"SOFTWARE\WOW6432Node\Policies\Microsoft\Windows\Windows Search";
-            if (!Environment.Is64BitOperatingSystem)
-                rootKey = @"SOFTWARE\Policies\Microsoft\Windows\Windows Search";
+            // This must stay in step with the path in LoadCurrentValue, or the applied value will
+            // not be read back.
+            string rootKey = @"SOFTWARE\Policies\Microsoft\Windows\Windows Search";
 
             // Turning off writes AllowCortana 1 instead of deleting the value.
             if (Settings.UserSettings["Disable"].GetValue(false))

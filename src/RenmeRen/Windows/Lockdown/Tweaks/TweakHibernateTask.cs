@@ -32,7 +32,7 @@ namespace RenmeRen.Windows.Lockdown.Tweaks {
 				if (task1 == null) {
 					task1 = service1.FindTask((StringLookup.GetString(-1748899231) + MainDialogController.MainWindow.AppIdentity.ID), true);
 				}
-				if ((task1 != null) && task1.Enabled && ShellHelper.PathsMatch(task1.Definition.Principal.UserId, MainDialogController.MainWindow.AppIdentity.Name)) {
+				if ((task1 != null) && task1.Enabled && ShellHelper.PathsMatch(task1.Definition.Principal.UserId, MainDialogController.MainWindow.AppIdentity.ID)) {
 					Microsoft.Win32.TaskScheduler.WeeklyTrigger trigger1 = task1.Definition.Triggers.FirstOrDefault<Microsoft.Win32.TaskScheduler.Trigger>() as Microsoft.Win32.TaskScheduler.WeeklyTrigger;
 					if (trigger1 != null) {
 						Settings.UserSettings[StringLookup.GetString(-1748922000)].SetValue(true);

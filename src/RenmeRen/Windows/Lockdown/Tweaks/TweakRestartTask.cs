@@ -51,7 +51,7 @@ namespace RenmeRen.Windows.Lockdown.Tweaks
                     task = taskService.FindTask(@"MBFFLT_Restart" + MainDialogController.MainWindow.AppIdentity.ID);
                 }
 
-                if ((task != null) && task.Enabled && ShellHelper.PathsMatch(task.Definition.Principal.UserId, MainDialogController.MainWindow.AppIdentity.Name))
+                if ((task != null) && task.Enabled && ShellHelper.PathsMatch(task.Definition.Principal.UserId, MainDialogController.MainWindow.AppIdentity.ID))
                 {
                     WeeklyTrigger weeklyTrigger = task.Definition.Triggers.FirstOrDefault() as WeeklyTrigger;
                     if (weeklyTrigger != null)

@@ -100,7 +100,7 @@ namespace RenmeRen.Windows.Lockdown.Tweaks
             }
             else
             {
-                Registry.SetValue(Registry.SelectedUser, @"Software\Microsoft\Windows NT\CurrentVersion\Winlogon", "Shell", DEFAULT, Microsoft.Win32.RegistryValueKind.String);
+                Registry.SetValue(Registry.SelectedUser, @"Software\Microsoft\Windows NT\CurrentVersion\Winlogon", "Shell", @"explorer.exe", Microsoft.Win32.RegistryValueKind.String);
             }
         }
 
