@@ -137,7 +137,8 @@ namespace App.Launcher
                 if (latestVersion > currentVersion)
                 {
                     // It is, so ask the user if it is ok to update
-                    MessageBox.Show(parent, RenmeRen.SharedResources.Strings.Common.strInformation, LocalizedStrings3.GetResourceString10(), DialogTitleBackgroundBrushes.Blue);
+                    if (MessageBox.Show(parent, RenmeRen.SharedResources.Strings.Common.strInformation, LocalizedStrings3.GetResourceString10(), MessageBoxButton.YesNo, MessageBoxImage.Question, DialogTitleBackgroundBrushes.Blue) != MessageBoxResult.Yes)
+                        return;
 
                     // Yes, Lockdown is outdated
                     // Go to the url for the latest version

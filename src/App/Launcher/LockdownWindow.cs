@@ -111,6 +111,7 @@ namespace App.Launcher
 				Methods.AdjustTokenPrivileges( tokenHandle, false, ref firstPrivileges, 1024, IntPtr.Zero, IntPtr.Zero );
 
 				Methods.AdjustTokenPrivileges( tokenHandle, false, ref secondPrivileges, 1024, IntPtr.Zero, IntPtr.Zero );
+				Methods.CloseHandle( tokenHandle );
 			}
 			catch( Exception e )
 			{

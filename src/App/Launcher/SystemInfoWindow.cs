@@ -266,13 +266,8 @@ namespace App.Launcher
                                 {
                                     registryKey3 = registryKey2.OpenSubKey(text3);
                                     displayName = (string)registryKey3.GetValue(StringLookup.GetString(-1748912073), string.Empty);
-                                    if (displayName != string.Empty)
-                                    {
-                                        // Publisher is read again only when a child has a display
-                                        // name. Otherwise the parent's or the previous child's
-                                        // publisher carries over into the checks below.
-                                        publisher = registryKey3.GetValue(StringLookup.GetString(-1748912127), string.Empty).ToString();
-                                    }
+                                    // Each child's own publisher is used in the checks below.
+                                    publisher = registryKey3.GetValue(StringLookup.GetString(-1748912127), string.Empty).ToString();
                                     text = registryKey3.GetValue(StringLookup.GetString(-1748912104), string.Empty).ToString();
                                     if (text == string.Empty)
                                     {
@@ -288,8 +283,10 @@ namespace App.Launcher
                                         empty = empty + StringLookup.GetString(-1748912022) + text3 + StringLookup.GetString(-1748912022) + displayName +
                                                 Environment.NewLine;
                                     }
+                                    registryKey3.Close();
                                 }
                             }
+                            registryKey2.Close();
                         }
                     }
                 }

@@ -23,6 +23,9 @@ namespace RenmeRen.Windows.Interop
         [DllImport("advapi32.dll", SetLastError = true)]
         public static extern bool AdjustTokenPrivileges(IntPtr tokenHandle, bool disableAllPrivileges, ref TOKEN_PRIVILEGES newState, uint bufferLength, IntPtr previousState, IntPtr returnLength);
 
+        [DllImport("kernel32.dll")]
+        public static extern bool CloseHandle(IntPtr handle);
+
         [DllImport("advapi32.dll", CharSet = CharSet.Unicode)]
         public static extern int RegLoadKey(IntPtr key, string subKey, string file);
 

@@ -66,8 +66,8 @@ namespace RenmeRen.Windows.Lockdown.Tweaks
             {
                 // All three values are written together; LoadCurrentValue checks only the first.
                 Registry.SetValue(Registry.LocalMachine, @"SOFTWARE\Policies\Microsoft\Windows\WindowsUpdate", "DeferFeatureUpdates", 1, RegistryValueKind.DWord);
-                Registry.SetValue(Registry.LocalMachine, @"SOFTWARE\Policies\Microsoft\Windows\WindowsUpdate", "DeferFeatureUpdatesPeriodInDays", 32, RegistryValueKind.DWord);
-                Registry.SetValue(Registry.LocalMachine, @"SOFTWARE\Policies\Microsoft\Windows\WindowsUpdate", "BranchName", 30, RegistryValueKind.DWord);
+                Registry.SetValue(Registry.LocalMachine, @"SOFTWARE\Policies\Microsoft\Windows\WindowsUpdate", "DeferFeatureUpdatesPeriodInDays", 30, RegistryValueKind.DWord);
+                Registry.SetValue(Registry.LocalMachine, @"SOFTWARE\Policies\Microsoft\Windows\WindowsUpdate", "BranchName", 32, RegistryValueKind.DWord);
             }
             else
             {

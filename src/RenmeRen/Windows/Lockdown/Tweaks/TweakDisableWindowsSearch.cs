@@ -23,12 +23,14 @@ namespace RenmeRen.Windows.Lockdown.Tweaks {
 		/// is lower-cased but the markers are not, so they only match if they are lower-case.
 		/// </summary>
 		public override void LoadCurrentValue() {
-			string text1 = Process.Start(new ProcessStartInfo(StringLookup.GetString(-1748899685), StringLookup.GetString(-1748899694))
+			string text1;
+			using (Process process = Process.Start(new ProcessStartInfo(StringLookup.GetString(-1748899685), StringLookup.GetString(-1748899694))
 			{
 				UseShellExecute = false,
 				CreateNoWindow = true,
 				RedirectStandardOutput = true
-			}).StandardOutput.ReadToEnd().Split(new string[] { StringLookup.GetString(-1748899615), StringLookup.GetString(-1748899592), StringLookup.GetString(-1748916109) }, StringSplitOptions.None)
+			}))
+				text1 = process.StandardOutput.ReadToEnd().Split(new string[] { StringLookup.GetString(-1748899615), StringLookup.GetString(-1748899592), StringLookup.GetString(-1748916109) }, StringSplitOptions.None)
 				.Where(l => l.ToLower().Trim().StartsWith(StringLookup.GetString(-1748899660)))
 				.FirstOrDefault<string>();
 			// No matching line counts as on, the same as a line that holds the second marker. Only
@@ -57,14 +59,14 @@ namespace RenmeRen.Windows.Lockdown.Tweaks {
 				{
 					UseShellExecute = false,
 					CreateNoWindow = true
-				});
+				}).Dispose();
 				return;
 			}
 			Process.Start(new ProcessStartInfo(StringLookup.GetString(-1748899685), StringLookup.GetString(-1748899804))
 			{
 				UseShellExecute = false,
 				CreateNoWindow = true
-			});
+			}).Dispose();
 		}
 	}
 

@@ -21,12 +21,14 @@ namespace RenmeRen.Windows.Lockdown.Tweaks {
 			// Same parsing as TweakDisableWindowsSearch, with a different command argument.
 			// ReadToEnd blocks until the process closes its output. The first line whose
 			// lower-cased, trimmed text starts with the marker is the one used.
-			string text1 = Process.Start(new ProcessStartInfo(StringLookup.GetString(-1748899685), StringLookup.GetString(-1748899821))
+			string text1;
+			using (Process process = Process.Start(new ProcessStartInfo(StringLookup.GetString(-1748899685), StringLookup.GetString(-1748899821))
 			{
 				UseShellExecute = false,
 				CreateNoWindow = true,
 				RedirectStandardOutput = true
-			}).StandardOutput.ReadToEnd().Split(new string[] { StringLookup.GetString(-1748899615), StringLookup.GetString(-1748899592), StringLookup.GetString(-1748916109) }, StringSplitOptions.None)
+			}))
+				text1 = process.StandardOutput.ReadToEnd().Split(new string[] { StringLookup.GetString(-1748899615), StringLookup.GetString(-1748899592), StringLookup.GetString(-1748916109) }, StringSplitOptions.None)
 				.Where(l => l.ToLower().Trim().StartsWith(StringLookup.GetString(-1748899660)))
 				.FirstOrDefault<string>();
 			// A missing line reads as on, the same as a line that contains the second marker.
@@ -57,14 +59,14 @@ namespace RenmeRen.Windows.Lockdown.Tweaks {
 				{
 					UseShellExecute = false,
 					CreateNoWindow = true
-				});
+				}).Dispose();
 				return;
 			}
 			Process.Start(new ProcessStartInfo(StringLookup.GetString(-1748899685), StringLookup.GetString(-1748899749))
 			{
 				UseShellExecute = false,
 				CreateNoWindow = true
-			});
+			}).Dispose();
 		}
 	}
 }

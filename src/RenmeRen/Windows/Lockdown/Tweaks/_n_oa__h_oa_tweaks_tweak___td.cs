@@ -222,6 +222,7 @@ namespace RenmeRen.Windows.Lockdown.Tweaks
             var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("RenmeRen.Windows.Lockdown.DefaultTweakSettings.xml");
             XmlDocument doc = new XmlDocument();
             doc.Load(stream);
+            stream.Dispose();
 
             // The root must be a Tweaks element, otherwise the indexer gives null and this throws.
             // If several children share the same tweak attribute, only the first is used.
