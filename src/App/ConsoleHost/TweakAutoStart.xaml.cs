@@ -194,6 +194,11 @@ namespace branolix.RenmeRen.Lockdown.UserControls
             {
                 bool radio = (bool)value;
                 string con = parameter as string;
+                // An unchecked button leaves the path that the checked one has just set.
+                if (radio == false)
+                {
+                    return System.Windows.Data.Binding.DoNothing;
+                }
                 if (radio == true)
                 {
                     if (con == "HasCommon")
@@ -216,8 +221,8 @@ namespace branolix.RenmeRen.Lockdown.UserControls
                     }
                 }
 
-                // All other cases yield the localized S_txtOwnPath text. These include any
-                // unchecked button and a checked HasOwn.
+                // A checked HasOwn, or any other checked button, yields the localized S_txtOwnPath
+                // text.
                 ResourceManager resourceManager =
                     new ResourceManager("branolix.RenmeRen.Lockdown.UserControls.TweakAutoStart",
                     this.GetType().Assembly);

@@ -34,7 +34,7 @@ namespace App.ConsoleHost
                     case TweakType.Bool: return BoolTemplate;
                     case TweakType.Int: return IntTemplate;
                     case TweakType.Double: return DoubleTemplate;
-                    case TweakType.StringList: return DefaultTemplate;
+                    case TweakType.StringList: return StringListTemplate;
                     // A custom tweak builds its own editor, and this is called again whenever WPF
                     // picks a template for the item.
                     case TweakType.Custom: return tweak.CreateTemplate();

@@ -197,7 +197,6 @@ namespace branolix.RenmeRen.Lockdown
                 // A non-string assignment becomes null through "as", so it also counts as default.
                 IsDefault = string.IsNullOrEmpty(Value);
                 IsModified = (value as string) != (CurrentValue as string);
-                IsModified = true;
                 RaisePropertyChanged("ConvertedValue");
             }
         }

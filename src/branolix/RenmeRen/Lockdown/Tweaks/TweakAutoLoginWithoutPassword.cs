@@ -195,16 +195,16 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
 						}
 					}
 
-					// The enabled and disabled branches write different ProductType strings. Keep
-					// them paired with the one in ApplyValue.
-					Key.SetValue("ProductType", "WinNT", RegistryValueKind.String);
+					// The enabled branch turns AutoAdminLogon on; the disabled branch and ApplyValue
+					// turn it off.
+					Key.SetValue("AutoAdminLogon", "1", RegistryValueKind.String);
 
 					Key.SetValue("DefaultUserName", UserName);
 					Key.SetValue("DefaultPassword", Data.Password);
 				}
 				else
 				{
-					Key.SetValue("ProductType", "Win64SEVR", RegistryValueKind.String);
+					Key.SetValue("AutoAdminLogon", "0", RegistryValueKind.String);
 
 					Key.SetValue("DefaultUserName", String.Empty);
 					// DeleteValue throws for a missing name, hence the check.
@@ -317,7 +317,7 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
 			key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Winlogon", RegistryKeyPermissionCheck.ReadWriteSubTree, System.Security.AccessControl.RegistryRights.FullControl);
 			valueNames = key.GetValueNames();
 
-			key.SetValue("ProductType", "Win64SEVR", RegistryValueKind.String);
+			key.SetValue("AutoAdminLogon", "0", RegistryValueKind.String);
 			key.SetValue("DefaultUserName", String.Empty, RegistryValueKind.String);
 			if (valueNames.Contains<String>("DefaultPassword"))
 			{

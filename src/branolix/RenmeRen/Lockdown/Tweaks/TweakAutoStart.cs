@@ -99,7 +99,7 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
 			}
 			finally
 			{
-				Config.Close();
+				Config?.Close();
 			}
 
 		}
@@ -142,6 +142,7 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
 					// untouched and the method returns early.
 					if (ConvertedValue as String == ResourceManager.GetString("NextBoot"))
 					{
+						Run.Close();
 						return;
 					}
 					else

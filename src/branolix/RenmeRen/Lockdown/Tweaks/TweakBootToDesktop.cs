@@ -45,7 +45,7 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
 					// bool.ToString gives "False", so this matches the DefaultValue set in the
 					// constructor.
 					IsDefault = (Value == "False");
-					IsModified = (value != CurrentValue);
+					IsModified = !Equals(value, CurrentValue);
 				}
 				catch (Exception ex)
 				{
@@ -84,7 +84,6 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
 					// The cast throws if the value is stored as anything but a DWORD, and the
 					// catch below then treats it as off.
 					exeActivityMode = (int?)writeKey.GetValue(@"exeActivityMode", null);
-					writeKey.Close();
 
 					if (exeActivityMode != null && exeActivityMode == 0)
 					{
@@ -107,7 +106,8 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
 				}
 				finally
 				{
-					rk.Close();
+					writeKey?.Close();
+					rk?.Close();
 				}
 			}
 			catch (Exception ex)

@@ -52,7 +52,7 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
                 {
                     
                     Value = value.ToString();
-                    IsDefault = Value == "FALSE";
+                    IsDefault = string.Equals(Value, "FALSE", StringComparison.OrdinalIgnoreCase);
                     IsModified = !Equals(value, this.CurrentValue);
                 }
                 catch (Exception e)

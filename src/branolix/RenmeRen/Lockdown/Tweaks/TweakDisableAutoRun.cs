@@ -50,7 +50,7 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
                 {
                     
                     Value = value.ToString();
-                    IsDefault = Value == "FALSE";
+                    IsDefault = string.Equals(Value, "FALSE", StringComparison.OrdinalIgnoreCase);
                     IsModified = !Equals(value, this.CurrentValue);
                 }
                 catch (Exception e)
@@ -157,7 +157,7 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
                 }
                 finally
                 {
-                    root.Close();
+                    root?.Close();
                 }
             }
             catch (Exception e)

@@ -47,8 +47,8 @@ public class TweakDisableMonitorStandby : Tweak
 			try
 			{
 				Value = value.ToString();
-				IsDefault = (Value == "false");
-				IsModified = (value != CurrentValue);
+				IsDefault = String.Equals(Value, "false", StringComparison.OrdinalIgnoreCase);
+				IsModified = !Equals(value, CurrentValue);
 			}
 			catch (Exception ex)
 			{
@@ -73,7 +73,7 @@ public class TweakDisableMonitorStandby : Tweak
 				psi.CreateNoWindow = true;
 				// Process.Start does not wait for powercfg, so a LoadValue right after may still
 				// see the old timeout.
-				Process.Start(psi);
+				Process.Start(psi).Dispose();
 			}
 			else
 			{
@@ -81,7 +81,7 @@ public class TweakDisableMonitorStandby : Tweak
 				psOff = new ProcessStartInfo("powercfg.exe", "-change -monitor-timeout-ac 30");
 				psOff.UseShellExecute = false;
 				psOff.CreateNoWindow = true;
-				Process.Start(psOff);
+				Process.Start(psOff).Dispose();
 			}
 		}
 		catch (Exception ex)
@@ -117,8 +117,8 @@ public class TweakDisableMonitorStandby : Tweak
 			try
 			{
 				bool retval = branolix.m.Native.PowerManager.GetCurrentPowerPolicies(out gp, out pp);
-				// Any non-zero timeout, for example 10 minutes, reads as false.
-				if (pp.user.VideoTimeoutAc == 0)
+				// Any non-zero timeout, for example 10 minutes, or an unread policy reads as false.
+				if (retval && pp.user.VideoTimeoutAc == 0)
 				{
 					CurrentValue = true;
 				}
@@ -157,7 +157,7 @@ public class TweakDisableMonitorStandby : Tweak
 			psi = new ProcessStartInfo("powercfg.exe", "-change -monitor-timeout-ac 30");
 			psi.UseShellExecute = false;
 			psi.CreateNoWindow = true;
-			Process.Start(psi);
+			Process.Start(psi).Dispose();
 		}
 		catch (Exception ex)
 		{

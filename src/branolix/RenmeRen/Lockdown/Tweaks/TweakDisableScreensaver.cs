@@ -52,8 +52,8 @@ public class TweakDisableScreensaver : Tweak
 			try
 			{
 				Value = value.ToString();
-				IsDefault = (Value == "false");
-				IsModified = (value != CurrentValue);
+				IsDefault = String.Equals(Value, "false", StringComparison.OrdinalIgnoreCase);
+				IsModified = !Equals(value, CurrentValue);
 			}
 			catch (Exception ex)
 			{
@@ -88,10 +88,10 @@ public class TweakDisableScreensaver : Tweak
 				{
 					reg.SetValue("SCRNSAVE.EXE", Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.System), "scrnsave.scr"), RegistryValueKind.String);
 				}
-				reg.Close();
 			}
 			finally
 			{
+				reg?.Close();
 				reguser.Close();
 			}
 		}
@@ -180,10 +180,10 @@ public class TweakDisableScreensaver : Tweak
 			{
 				reg = reguser.OpenSubKey(@"Control Panel\Desktop", RegistryKeyPermissionCheck.ReadWriteSubTree, RegistryRights.SetValue);
 				reg.SetValue("SCRNSAVE.EXE", Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.System), "scrnsave.scr"), RegistryValueKind.String);
-				reg.Close();
 			}
 			finally
 			{
+				reg?.Close();
 				reguser.Close();
 			}
 		}

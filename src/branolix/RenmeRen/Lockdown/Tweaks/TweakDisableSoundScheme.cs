@@ -91,7 +91,7 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
             {
                 kRKL = RegistryRoots.UsersKey.OpenSubKey(sMainKey,
                     RegistryKeyPermissionCheck.ReadWriteSubTree,
-                    System.Security.AccessControl.RegistryRights.ExecuteKey);
+                    System.Security.AccessControl.RegistryRights.WriteKey);
 
                 try
                 {
@@ -293,7 +293,7 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
                 }
                 finally
                 {
-                    kRKL.Close();
+                    kRKL?.Close();
                 }
             }
             catch (Exception ex)

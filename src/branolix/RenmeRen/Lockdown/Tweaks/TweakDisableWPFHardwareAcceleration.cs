@@ -39,7 +39,7 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
             set
             {
                 Value      = value.ToString();
-                IsDefault  = Value == "true";
+                IsDefault  = String.Equals(Value, "false", StringComparison.OrdinalIgnoreCase);
                 // Modified only when the choice differs from the loaded state.
                 IsModified = !Object.Equals(value, CurrentValue);
             }
@@ -112,7 +112,7 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
                 ResetValue();
             }
             catch { CurrentValue = false; IsDefault = true; }
-            finally { userKey.Close(); }
+            finally { userKey?.Close(); }
         }
 
         #endregion

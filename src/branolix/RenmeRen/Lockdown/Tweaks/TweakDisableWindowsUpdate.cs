@@ -47,8 +47,8 @@ public class TweakDisableWindowsUpdate : Tweak
 			try
 			{
 				Value = value.ToString();
-				IsDefault = (Value == "false");
-				IsModified = (value != CurrentValue);
+				IsDefault = String.Equals(Value, "false", StringComparison.OrdinalIgnoreCase);
+				IsModified = !Equals(value, CurrentValue);
 			}
 			catch (Exception ex)
 			{
@@ -70,13 +70,14 @@ public class TweakDisableWindowsUpdate : Tweak
 			reg = RegistryRoots.LocalMachineKey.CreateSubKey(@"SYSTEM\CurrentControlSet\Services\wuauserv", RegistryKeyPermissionCheck.ReadWriteSubTree);
 			if ((Boolean)ConvertedValue == true)
 			{
-				// true writes 0 here. LoadValue reads true only for exactly 0, so the two stay in
-				// step.
-				reg.SetValue("Start", 0x00000000, RegistryValueKind.DWord);
+				// true writes 4, disabled. LoadValue reads true only for exactly 4, so the two stay
+				// in step.
+				reg.SetValue("Start", 0x00000004, RegistryValueKind.DWord);
 			}
 			else
 			{
-				reg.SetValue("Start", 0x00000004, RegistryValueKind.DWord);
+				// 2 starts the service automatically.
+				reg.SetValue("Start", 0x00000002, RegistryValueKind.DWord);
 			}
 			reg.Close();
 		}
@@ -117,8 +118,8 @@ public class TweakDisableWindowsUpdate : Tweak
 				// falls through to the defaults below.
 				objTemp = (int?)reg.GetValue("Start");
 				reg.Close();
-				// A missing Start value reads as false, the same as 4 or any other number.
-				if (objTemp != null && objTemp == 0x00000000)
+				// A missing Start value reads as false, the same as 2 or any other number.
+				if (objTemp != null && objTemp == 0x00000004)
 				{
 					CurrentValue = true;
 				}
@@ -143,7 +144,7 @@ public class TweakDisableWindowsUpdate : Tweak
 
 	#region rundefaultize
 	/// <summary>
-	/// Restore always writes 4, the same as choosing false.
+	/// Restore always writes 2, the same as choosing false.
 	/// </summary>
 	override public void ApplyValue(string reguserkey)
 	{
@@ -151,7 +152,7 @@ public class TweakDisableWindowsUpdate : Tweak
 		try
 		{
 			reg = RegistryRoots.LocalMachineKey.CreateSubKey(@"SYSTEM\CurrentControlSet\Services\wuauserv", RegistryKeyPermissionCheck.ReadWriteSubTree);
-			reg.SetValue("Start", 0x00000004, RegistryValueKind.DWord);
+			reg.SetValue("Start", 0x00000002, RegistryValueKind.DWord);
 			reg.Close();
 		}
 		catch (Exception ex)

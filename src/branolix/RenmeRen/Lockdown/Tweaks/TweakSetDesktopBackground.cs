@@ -57,7 +57,7 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
                 {
                     
                     Value = value.ToString();
-                    IsDefault = Value == "FALSE";
+                    IsDefault = string.Equals(Value, "FALSE", StringComparison.OrdinalIgnoreCase);
                     // Both sides are boxed bools, so Equals compares their values, not their
                     // references.
                     IsModified = !Equals(value, this.CurrentValue);
@@ -108,10 +108,10 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
                             system.SetValue("WallPaper", wallpaperImage, RegistryValueKind.String);
                             
                         }
-                        wallpaper.Close();
                     }
                     finally
                     {
+                        wallpaper?.Close();
                         system.Close();
                     }
                 }
@@ -186,7 +186,7 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
                 }
                 finally
                 {
-                    root.Close();
+                    root?.Close();
                 }
             }
             catch (Exception e)
@@ -216,10 +216,10 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
                     windir = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Windows), "Web\\wallpaper");
                     wallpaperImage = Directory.EnumerateFiles(windir, "img0.jpg", System.IO.SearchOption.AllDirectories).FirstOrDefault();
                     system.SetValue("WallPaper", wallpaperImage, RegistryValueKind.String);
-                    system.Close();
                 }
                 finally
                 {
+                    system?.Close();
                     root.Close();
                 }
                 

@@ -48,8 +48,8 @@ public class TweakSetHighPerformancePowerPlan : Tweak
 			try
 			{
 				Value = value.ToString();
-				IsDefault = (Value == "false");
-				IsModified = (value != CurrentValue);
+				IsDefault = String.Equals(Value, "false", StringComparison.OrdinalIgnoreCase);
+				IsModified = !Equals(value, CurrentValue);
 			}
 			catch (Exception ex)
 			{

@@ -89,6 +89,7 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
 			// The NextBoot resource string means leave Shell as it is.
 			if ((ConvertedValue as String) == ResourceManager.GetString("NextBoot"))
 			{
+				HKLM.Close();
 				return;
 			}
 			else

@@ -98,9 +98,11 @@ namespace branolix.RenmeRen.Lockdown.UserControls
                 boolValue = (bool)value;
                 parameterValue = parameter as string;
 
-                // Only a checked radio yields its command. False, or a checked external option,
-                // returns the ListBoxText resource string.
-                if (boolValue == true && parameterValue == "IsStandardChecked")
+                // Only a checked radio yields its command. False leaves the source as it is, and a
+                // checked external option returns the ListBoxText resource string.
+                if (boolValue == false)
+                    return Binding.DoNothing;
+                else if (boolValue == true && parameterValue == "IsStandardChecked")
                     return "explorer.exe";
                 else if (boolValue == true && parameterValue == "IsReleaseChecked")
                     return branolix.RenmeRen.Lockdown.Tweaks.TweakWindowsShell.ShellHelperPath;
