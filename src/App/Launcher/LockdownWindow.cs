@@ -230,15 +230,15 @@ namespace App.Launcher
 
 				cancellationSource.Token.ThrowIfCancellationRequested();
 
-				foreach( var i in selectedTweaks )
+				foreach( var tweak in selectedTweaks )
 				{
 					this.statusText.Text	= String.Format( LockdownText.xk(), ++currentIndex, tweakCount );
 
 					var stepEntry		= new PublishLogInfo();
-					stepEntry.Step		= i.Name;
-					stepEntry.Text		= i.Name;
+					stepEntry.Step		= tweak.Name;
+					stepEntry.Text		= tweak.Name;
 					stepEntry.Type		= PublishLogType.Process;
-					stepEntry.Icon		= (i.Scope==TweakScope.User)?new System.Uri(StringLookup.GetString(-1748917779)):new System.Uri(StringLookup.GetString(-1748917965));
+					stepEntry.Icon		= (tweak.Scope==TweakScope.User)?new System.Uri(StringLookup.GetString(-1748917779)):new System.Uri(StringLookup.GetString(-1748917965));
 					AddLogEntry( stepEntry );
 
 					try
@@ -246,7 +246,7 @@ namespace App.Launcher
 						string validationError;
 
 						#region validate
-						validationError			= i.Validate( selectedTweaks );
+						validationError			= tweak.Validate( selectedTweaks );
 
 						if ( !String.IsNullOrEmpty( validationError ) )
 						{
@@ -260,10 +260,10 @@ namespace App.Launcher
 						#endregion
 
 						#region apply tweak
-						i.Apply();
-						i.LoadCurrentValue();
+						tweak.Apply();
+						tweak.LoadCurrentValue();
 
-						i.OnPropertyChanged( StringLookup.GetString(-1748917998) );
+						tweak.OnPropertyChanged( StringLookup.GetString(-1748917998) );
 
 						// Warning is the type this window gives a step that finished applying.
 						stepEntry.Type	= PublishLogType.Warning;
@@ -290,10 +290,10 @@ namespace App.Launcher
 			catch( OperationCanceledException )
 			{
 				// Only top-level entries are reset. Sub-items keep their type.
-				foreach( var j in this.GetLogItems() )
+				foreach( var logItem in this.GetLogItems() )
 				{
-					if ( j.Type == PublishLogType.Process )
-						j.Type = PublishLogType.Unknown;
+					if ( logItem.Type == PublishLogType.Process )
+						logItem.Type = PublishLogType.Unknown;
 				}
 
 				#region Cancelled Notification

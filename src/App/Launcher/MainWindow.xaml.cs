@@ -12,7 +12,6 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
 using System.Windows.Shell;
 using Strings = RenmeRen.SharedResources.Strings;
 
@@ -64,11 +63,11 @@ namespace App.Launcher
 			// The three groups take list positions 1, 2 and 3 in this order, and each Insert
 			// relies on the one before it having run.
 			PrimaryTweaks = new TweakListWindow(LocalizedStrings2.GetUserSettingsText(), string.Empty, StringLookup.GetString(-1748914192), Tweak.AvailableTweaks.Where((Tweak t) => t.Group == Tweak.TWEAK_GROUP_SECURITY));
-			((ItemsControl)PrimaryList).Items.Insert(1, (object)PrimaryTweaks);
+			PrimaryList.Items.Insert(1, PrimaryTweaks);
 			SecondaryTweaks = new TweakListWindow(LocalizedStrings2.GetComputerSettingsText(), string.Empty, StringLookup.GetString(-1748914405), Tweak.AvailableTweaks.Where((Tweak t) => t.Group == Tweak.TWEAK_GROUP_CONTINOUSOPERATION));
-			((ItemsControl)PrimaryList).Items.Insert(2, (object)SecondaryTweaks);
+			PrimaryList.Items.Insert(2, SecondaryTweaks);
 			TertiaryTweaks = new TweakListWindow(LocalizedStrings2.GetAutoLoginSettingsText(), string.Empty, StringLookup.GetString(-1748914352), Tweak.AvailableTweaks.Where((Tweak t) => t.Group == Tweak.TWEAK_GROUP_STARTUPSHUTDOWN));
-			((ItemsControl)PrimaryList).Items.Insert(3, (object)TertiaryTweaks);
+			PrimaryList.Items.Insert(3, TertiaryTweaks);
 			base.Loaded += OnLoaded;
 			base.Closing += OnClosing;
 			base.Closed += OnClosed;
@@ -111,7 +110,7 @@ namespace App.Launcher
 					selectUserDialog.CenterButtons = true;
 					if (selectUserDialog.ShowDialog() == DialogResult.OK)
 					{
-						SelectedAccount = (((Selector)selectUserDialog.UserListBox).SelectedItem as UserAccount);
+						SelectedAccount = selectUserDialog.UserListBox.SelectedItem as UserAccount;
 					}
 				}
 				else
@@ -161,13 +160,13 @@ namespace App.Launcher
 						{
 							Tweak.ImportTweakSettings(ImportFilePath);
 						}
-						catch (NotSupportedException ex2)
+						catch (NotSupportedException ex)
 						{
-							RenmeRen.Windows.UI.Controls.Dialogs.MessageBox.Error(this, ex2.Message, false);
+							RenmeRen.Windows.UI.Controls.Dialogs.MessageBox.Error(this, ex.Message, false);
 						}
-						catch (Exception ex3)
+						catch (Exception ex)
 						{
-							RenmeRen.Windows.UI.Controls.Dialogs.MessageBox.Error(this, ex3.Message, true);
+							RenmeRen.Windows.UI.Controls.Dialogs.MessageBox.Error(this, ex.Message, true);
 						}
 						MainDialogController.ShowPage(MainDialogController.SystemToolsPage);
 						MainDialogController.SystemToolsPage.SelectResetTab(applyOnStart);
@@ -254,19 +253,19 @@ namespace App.Launcher
 		public void ShowItem(ToolControl page)
 		{
 			RenmeRen.Windows.UI.Controls.ListBox listBox = null;
-			if (((ItemsControl)PrimaryList).Items.Contains(page))
+			if (PrimaryList.Items.Contains(page))
 			{
 				listBox = PrimaryList;
 			}
-			else if (((ItemsControl)SecondaryList).Items.Contains(page))
+			else if (SecondaryList.Items.Contains(page))
 			{
 				listBox = SecondaryList;
 			}
 			// The selection is only set when it differs, which avoids raising SelectionChanged
 			// again.
-			if (listBox != null && ((Selector)listBox).SelectedItem != page)
+			if (listBox != null && listBox.SelectedItem != page)
 			{
-				((Selector)listBox).SelectedItem = page;
+				listBox.SelectedItem = page;
 			}
 			// A page found in neither list is still activated and shown.
 			page.Activate();
@@ -278,7 +277,7 @@ namespace App.Launcher
 			{
 				DetailHeader.HeaderContent = page.GetDisplayTitle();
 			}
-			((ContentControl)DetailHeader).Content = (object)page;
+			DetailHeader.Content = page;
 		}
 
 		private void tbUserSettings_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -288,9 +287,9 @@ namespace App.Launcher
 			// back.
 			if (e.AddedItems.Count > 0)
 			{
-				((Selector)SecondaryList).SelectedItem = null;
+				SecondaryList.SelectedItem = null;
 			}
-			ToolControl selectedPage = ((Selector)PrimaryList).SelectedItem as ToolControl;
+			ToolControl selectedPage = PrimaryList.SelectedItem as ToolControl;
 			if (selectedPage != null)
 			{
 				MainDialogController.ShowPage(selectedPage);
@@ -311,9 +310,9 @@ namespace App.Launcher
 				{
 					RenmeRen.Windows.UI.Controls.Dialogs.MessageBox.Error(this, ex.Message, false);
 				}
-				catch (Exception ex2)
+				catch (Exception ex)
 				{
-					RenmeRen.Windows.UI.Controls.Dialogs.MessageBox.Error(this, ex2.Message, true);
+					RenmeRen.Windows.UI.Controls.Dialogs.MessageBox.Error(this, ex.Message, true);
 				}
 			}
 		}
@@ -338,9 +337,9 @@ namespace App.Launcher
 		{
 			if (e.AddedItems.Count > 0)
 			{
-				((Selector)PrimaryList).SelectedItem = null;
+				PrimaryList.SelectedItem = null;
 			}
-			ToolControl selectedPage = ((Selector)SecondaryList).SelectedItem as ToolControl;
+			ToolControl selectedPage = SecondaryList.SelectedItem as ToolControl;
 			if (selectedPage != null)
 			{
 				MainDialogController.ShowPage(selectedPage);

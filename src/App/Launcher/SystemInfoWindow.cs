@@ -50,30 +50,30 @@ namespace App.Launcher
         {
             try
             {
-                string text = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), StringLookup.GetString(-1748916227));
-                string text2 = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), StringLookup.GetString(-1748916429));
+                string primaryPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), StringLookup.GetString(-1748916227));
+                string tertiaryPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), StringLookup.GetString(-1748916429));
                 // The first candidate sits under an expanded environment path. If it is absent,
                 // the same file name is tried under Program Files (x86).
-                string text3 = Path.Combine(Environment.ExpandEnvironmentVariables(StringLookup.GetString(-1748916355)), StringLookup.GetString(-1748916416));
-                if (!File.Exists(text3))
+                string secondaryPath = Path.Combine(Environment.ExpandEnvironmentVariables(StringLookup.GetString(-1748916355)), StringLookup.GetString(-1748916416));
+                if (!File.Exists(secondaryPath))
                 {
-                    text3 = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), StringLookup.GetString(-1748916416));
+                    secondaryPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), StringLookup.GetString(-1748916416));
                 }
-                if (!File.Exists(text))
+                if (!File.Exists(primaryPath))
                 {
                     PrimaryVersionText.Text = DisplayText.vo();
                     PrimaryPathText.Text = string.Empty;
                 }
                 else
                 {
-                    PrimaryVersionText.Text = StringLookup.GetString(-1748916559) + FileVersionInfo.GetVersionInfo(text).ProductMajorPart + StringLookup.GetString(-1748916606) +
-                              FileVersionInfo.GetVersionInfo(text).ProductMinorPart + StringLookup.GetString(-1748916606) +
-                              FileVersionInfo.GetVersionInfo(text).ProductBuildPart;
+                    PrimaryVersionText.Text = StringLookup.GetString(-1748916559) + FileVersionInfo.GetVersionInfo(primaryPath).ProductMajorPart + StringLookup.GetString(-1748916606) +
+                              FileVersionInfo.GetVersionInfo(primaryPath).ProductMinorPart + StringLookup.GetString(-1748916606) +
+                              FileVersionInfo.GetVersionInfo(primaryPath).ProductBuildPart;
                     // The folder, not the file, becomes the link text, and the click handler opens
                     // it.
-                    PrimaryPathText.Text = Path.GetDirectoryName(text);
+                    PrimaryPathText.Text = Path.GetDirectoryName(primaryPath);
                 }
-                if (!File.Exists(text2))
+                if (!File.Exists(tertiaryPath))
                 {
                     TertiaryVersionText.Text = DisplayText.vo();
                     TertiaryPathText.Text = string.Empty;
@@ -81,12 +81,12 @@ namespace App.Launcher
                 else
                 {
                     TertiaryVersionText.Text = CurrentUserLabel.yt() + StringLookup.GetString(-1748915553) +
-                              FileVersionInfo.GetVersionInfo(text2).ProductMajorPart + StringLookup.GetString(-1748916606) +
-                              FileVersionInfo.GetVersionInfo(text2).ProductMinorPart + StringLookup.GetString(-1748916606) +
-                              FileVersionInfo.GetVersionInfo(text2).ProductBuildPart;
-                    TertiaryPathText.Text = Path.GetDirectoryName(text2);
+                              FileVersionInfo.GetVersionInfo(tertiaryPath).ProductMajorPart + StringLookup.GetString(-1748916606) +
+                              FileVersionInfo.GetVersionInfo(tertiaryPath).ProductMinorPart + StringLookup.GetString(-1748916606) +
+                              FileVersionInfo.GetVersionInfo(tertiaryPath).ProductBuildPart;
+                    TertiaryPathText.Text = Path.GetDirectoryName(tertiaryPath);
                 }
-                if (!File.Exists(text3))
+                if (!File.Exists(secondaryPath))
                 {
                     SecondaryVersionText.Text = DisplayText.vo();
                     SecondaryPathText.Text = string.Empty;
@@ -97,8 +97,8 @@ namespace App.Launcher
                 }
                 else
                 {
-                    SecondaryVersionText.Text = CurrentUserLabel.yt() + StringLookup.GetString(-1748915553) + FileVersionInfo.GetVersionInfo(text3).ProductMajorPart + StringLookup.GetString(-1748916606) + FileVersionInfo.GetVersionInfo(text3).ProductMinorPart + StringLookup.GetString(-1748916606) + FileVersionInfo.GetVersionInfo(text3).ProductBuildPart;
-                    SecondaryPathText.Text = Path.GetDirectoryName(text3);
+                    SecondaryVersionText.Text = CurrentUserLabel.yt() + StringLookup.GetString(-1748915553) + FileVersionInfo.GetVersionInfo(secondaryPath).ProductMajorPart + StringLookup.GetString(-1748916606) + FileVersionInfo.GetVersionInfo(secondaryPath).ProductMinorPart + StringLookup.GetString(-1748916606) + FileVersionInfo.GetVersionInfo(secondaryPath).ProductBuildPart;
+                    SecondaryPathText.Text = Path.GetDirectoryName(secondaryPath);
                 }
             }
             catch
@@ -111,34 +111,34 @@ namespace App.Launcher
 
         private void LoadSystemInfo()
         {
-            string empty = StringLookup.GetString(-1748916582);
+            string architecture = StringLookup.GetString(-1748916582);
             if (Environment.Is64BitOperatingSystem)
             {
-                empty = StringLookup.GetString(-1748916592);
+                architecture = StringLookup.GetString(-1748916592);
             }
-            string text = string.Empty;
+            string versionName = string.Empty;
             // Only versions strictly between 7 and 20 insert this text. Outside that range the
             // placeholder below is replaced with an empty string.
             if ((int)Windows.Version > 7 && (int)Windows.Version < 20)
             {
                 // Remove(0, 6) needs the enum name to have at least six characters, or it throws,
                 // and nothing in LoadSystemInfo catches it.
-                text = StringLookup.GetString(-1748916498) + Windows.Version.ToString().Remove(0, 6) + StringLookup.GetString(-1748916506);
+                versionName = StringLookup.GetString(-1748916498) + Windows.Version.ToString().Remove(0, 6) + StringLookup.GetString(-1748916506);
             }
             // If the value is missing or is not a string, WindowsVersionText keeps its previous
             // content.
-            if (Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748916483), StringLookup.GetString(-1748916702)) is string text2)
+            if (Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748916483), StringLookup.GetString(-1748916702)) is string windowsName)
             {
                 if ((int)Windows.Version >= 20)
                 {
-                    text2 = text2.Replace(StringLookup.GetString(-1748916688), StringLookup.GetString(-1748916721));
+                    windowsName = windowsName.Replace(StringLookup.GetString(-1748916688), StringLookup.GetString(-1748916721));
                 }
-                WindowsVersionText.Text = string.Format(StringLookup.GetString(-1748916730), text2, empty, Environment.OSVersion.VersionString).Replace(StringLookup.GetString(-1748916625), text);
+                WindowsVersionText.Text = string.Format(StringLookup.GetString(-1748916730), windowsName, architecture, Environment.OSVersion.VersionString).Replace(StringLookup.GetString(-1748916625), versionName);
             }
-            if (Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748916635), StringLookup.GetString(-1748911702)) is string text3)
+            if (Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748916635), StringLookup.GetString(-1748911702)) is string frameworkVersion)
             {
                 // Commas are turned into dots so the version reads in dotted form.
-                FrameworkVersionText.Text = text3.Replace(',', '.');
+                FrameworkVersionText.Text = frameworkVersion.Replace(',', '.');
             }
             else
             {
@@ -146,8 +146,8 @@ namespace App.Launcher
             }
             // The value must be stored as an int and be nonzero. A missing value or any other type
             // gives the other text.
-            if (Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748911682), StringLookup.GetString(-1748911617)) is int num &&
-                num != 0)
+            if (Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748911682), StringLookup.GetString(-1748911617)) is int value &&
+                value != 0)
             {
                 BitnessText.Text = DisplayText.vu();
             }
@@ -184,13 +184,13 @@ namespace App.Launcher
 
         private void LoadUserInfo()
         {
-            string text = DisplayText.wc();
+            string rights = DisplayText.wc();
             if (SecurityPrincipalHelper.IsAdministrator())
             {
-                text = DisplayText.vj();
+                rights = DisplayText.vj();
             }
             // The rights text is wrapped between two lookup strings after the user name.
-            UserNameText.Text = Environment.UserName + StringLookup.GetString(-1748911822) + text + StringLookup.GetString(-1748917179);
+            UserNameText.Text = Environment.UserName + StringLookup.GetString(-1748911822) + rights + StringLookup.GetString(-1748917179);
             MachineNameText.Text = Environment.MachineName;
         }
 
@@ -202,9 +202,9 @@ namespace App.Launcher
                 // the fallback text rather than the placeholder.
                 if (File.Exists(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), StringLookup.GetString(-1748911863))))
                 {
-                    if (Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748911761), StringLookup.GetString(-1748911950)) is string text)
+                    if (Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748911761), StringLookup.GetString(-1748911950)) is string value)
                     {
-                        ExtraComponentText.Text = StringLookup.GetString(-1748911995) + text;
+                        ExtraComponentText.Text = StringLookup.GetString(-1748911995) + value;
                     }
                     else
                     {
@@ -224,7 +224,7 @@ namespace App.Launcher
 
         private string GetInstalledPrograms()
         {
-            string empty = string.Empty;
+            string programs = string.Empty;
             // The 32-bit registry view is opened explicitly, so the same key is read whatever the
             // bitness of the process.
             RegistryKey registryKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine,
@@ -233,60 +233,54 @@ namespace App.Launcher
             {
                 if (registryKey != null)
                 {
-                    string[] subKeyNames = registryKey.GetSubKeyNames();
-                    RegistryKey registryKey2;
-                    string displayName;
-                    string text;
-                    RegistryKey registryKey3;
-                    foreach (string text2 in subKeyNames)
+                    foreach (string entryName in registryKey.GetSubKeyNames())
                     {
-                        if (text2.StartsWith(StringLookup.GetString(-1748912065)))
+                        if (entryName.StartsWith(StringLookup.GetString(-1748912065)))
                         {
-                            registryKey2 = registryKey.OpenSubKey(text2);
+                            RegistryKey entryKey = registryKey.OpenSubKey(entryName);
                             // The casts throw if DisplayName is stored as a non-string type; the
                             // caller's catch then shows the fallback.
-                            displayName = (string)registryKey2.GetValue(StringLookup.GetString(-1748912073), string.Empty);
-                            string publisher = registryKey2.GetValue(StringLookup.GetString(-1748912127), string.Empty).ToString();
-                            text = registryKey2.GetValue(StringLookup.GetString(-1748912104), string.Empty).ToString();
+                            string displayName = (string)entryKey.GetValue(StringLookup.GetString(-1748912073), string.Empty);
+                            string publisher = entryKey.GetValue(StringLookup.GetString(-1748912127), string.Empty).ToString();
+                            string text = entryKey.GetValue(StringLookup.GetString(-1748912104), string.Empty).ToString();
                             if (text == string.Empty)
                             {
-                                empty = empty + text2 + StringLookup.GetString(-1748912022) + displayName + Environment.NewLine;
+                                programs = programs + entryName + StringLookup.GetString(-1748912022) + displayName + Environment.NewLine;
                             }
                             else if (publisher != string.Empty && text == StringLookup.GetString(-1748912031))
                             {
-                                empty = empty + text2 + StringLookup.GetString(-1748912022) + displayName + StringLookup.GetString(-1748912007) +
+                                programs = programs + entryName + StringLookup.GetString(-1748912022) + displayName + StringLookup.GetString(-1748912007) +
                                         publisher + Environment.NewLine;
                             }
-                            if (!(displayName != string.Empty))
+                            if (displayName == string.Empty)
                             {
                                 // Only when the entry has no display name does this descend one
                                 // level into its child keys.
-                                string[] subKeyNames2 = registryKey2.GetSubKeyNames();
-                                foreach (string text3 in subKeyNames2)
+                                foreach (string childName in entryKey.GetSubKeyNames())
                                 {
-                                    registryKey3 = registryKey2.OpenSubKey(text3);
-                                    displayName = (string)registryKey3.GetValue(StringLookup.GetString(-1748912073), string.Empty);
+                                    RegistryKey childKey = entryKey.OpenSubKey(childName);
+                                    displayName = (string)childKey.GetValue(StringLookup.GetString(-1748912073), string.Empty);
                                     // Each child's own publisher is used in the checks below.
-                                    publisher = registryKey3.GetValue(StringLookup.GetString(-1748912127), string.Empty).ToString();
-                                    text = registryKey3.GetValue(StringLookup.GetString(-1748912104), string.Empty).ToString();
+                                    publisher = childKey.GetValue(StringLookup.GetString(-1748912127), string.Empty).ToString();
+                                    text = childKey.GetValue(StringLookup.GetString(-1748912104), string.Empty).ToString();
                                     if (text == string.Empty)
                                     {
-                                        empty = empty + text2 + StringLookup.GetString(-1748912022) + displayName + Environment.NewLine;
+                                        programs = programs + entryName + StringLookup.GetString(-1748912022) + displayName + Environment.NewLine;
                                     }
                                     else if (publisher != string.Empty && text == StringLookup.GetString(-1748912031))
                                     {
-                                        empty = empty + StringLookup.GetString(-1748912022) + text3 + StringLookup.GetString(-1748912022) + displayName +
+                                        programs = programs + StringLookup.GetString(-1748912022) + childName + StringLookup.GetString(-1748912022) + displayName +
                                                 StringLookup.GetString(-1748912007) + publisher + Environment.NewLine;
                                     }
                                     else if (text == StringLookup.GetString(-1748912031))
                                     {
-                                        empty = empty + StringLookup.GetString(-1748912022) + text3 + StringLookup.GetString(-1748912022) + displayName +
+                                        programs = programs + StringLookup.GetString(-1748912022) + childName + StringLookup.GetString(-1748912022) + displayName +
                                                 Environment.NewLine;
                                     }
-                                    registryKey3.Close();
+                                    childKey.Close();
                                 }
                             }
-                            registryKey2.Close();
+                            entryKey.Close();
                         }
                     }
                 }
@@ -295,21 +289,20 @@ namespace App.Launcher
             {
                 if (registryKey != null)
                 {
-                    ((IDisposable)registryKey).Dispose();
+                    registryKey.Dispose();
                 }
             }
             // TrimEnd with no characters trims white space, which drops the final NewLine. If the
             // key is missing or nothing matches, the result is an empty string.
-            empty = empty.TrimEnd(Array.Empty<char>());
-            return empty;
+            return programs.TrimEnd();
         }
 
-        private void OnPathLinkClick(object a, RoutedEventArgs e)
+        private void OnPathLinkClick(object sender, RoutedEventArgs e)
         {
             // Shared by all three folder links. It needs the XAML shape Hyperlink >
             // InlineUIContainer > TextBlock; with any other shape the click does nothing. The
             // shown path text is the target that gets launched.
-            if (a is Hyperlink hyperlink && hyperlink.Inlines.FirstInline is InlineUIContainer inlineUIContainer && inlineUIContainer
+            if (sender is Hyperlink hyperlink && hyperlink.Inlines.FirstInline is InlineUIContainer inlineUIContainer && inlineUIContainer
                 .Child is TextBlock textBlock)
             {
                 ShellHelper.LaunchProcess(MainDialogController.MainWindow, textBlock.Text, string.Empty, true);

@@ -64,7 +64,7 @@ namespace RenmeRen.Windows.Lockdown.Tweaks
                         String daysOfWeekSetting = RenmeRen.Globalization.Localizable.Strings.Tweaks.strConfigurationOptionAtAtStartup_Once;
                         // Only a trigger covering all seven days reads back as 'Always'. Monday to
                         // Friday or any other subset reads back as 'Once'.
-                        if ((Int32)(weeklyTrigger.DaysOfWeek & DaysOfTheWeek.AllDays) == (Int32)DaysOfTheWeek.AllDays)
+                        if ((weeklyTrigger.DaysOfWeek & DaysOfTheWeek.AllDays) == DaysOfTheWeek.AllDays)
                         {
                             daysOfWeekSetting = RenmeRen.Globalization.Localizable.Strings.Tweaks.strConfigurationOptionAtAtStartup_Always;
                         }
