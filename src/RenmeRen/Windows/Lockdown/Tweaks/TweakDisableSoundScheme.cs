@@ -52,33 +52,33 @@ namespace RenmeRen.Windows.Lockdown.Tweaks
 				Registry.SetValue(Registry.SelectedUser,
 					StringLookup.GetString(-1748920613), string.Empty, StringLookup.GetString(-1748920797), RegistryValueKind.String);
 				// The key is opened writable. If it is missing, only the scheme string is changed.
-				RegistryKey registryKey = Registry.OpenSubKey(
+				RegistryKey rootKey = Registry.OpenSubKey(
 					Registry.SelectedUser, StringLookup.GetString(-1748920769), true);
-				if (registryKey != null)
+				if (rootKey != null)
 				{
-					foreach (string name in Registry.GetSubKeyNames(registryKey))
+					foreach (string groupName in Registry.GetSubKeyNames(rootKey))
 					{
-						RegistryKey registryKey2 = Registry.OpenSubKey(registryKey, name, true);
-						if (registryKey2 != null)
+						RegistryKey groupKey = Registry.OpenSubKey(rootKey, groupName, true);
+						if (groupKey != null)
 						{
-							foreach (string name2 in Registry.GetSubKeyNames(registryKey2))
+							foreach (string entryName in Registry.GetSubKeyNames(groupKey))
 							{
-								// The suffix makes a path relative to registryKey2. Entries that
+								// The suffix makes a path relative to groupKey. Entries that
 								// lack this child are skipped.
-								RegistryKey registryKey3 = Registry.OpenSubKey(
-									registryKey2, name2 + StringLookup.GetString(-1748920806), true);
-								if (registryKey3 != null)
+								RegistryKey targetKey = Registry.OpenSubKey(
+									groupKey, entryName + StringLookup.GetString(-1748920806), true);
+								if (targetKey != null)
 								{
 									// The default value is set to an empty string rather than
 									// deleted, so it still exists but names no file.
-									Registry.SetValue(registryKey3, string.Empty, string.Empty, RegistryValueKind.String);
-									registryKey3.Close();
+									Registry.SetValue(targetKey, string.Empty, string.Empty, RegistryValueKind.String);
+									targetKey.Close();
 								}
 							}
-							registryKey2.Close();
+							groupKey.Close();
 						}
 					}
-					registryKey.Close();
+					rootKey.Close();
 					return;
 				}
 			}
@@ -88,43 +88,43 @@ namespace RenmeRen.Windows.Lockdown.Tweaks
 				// from a second child, named by another suffix, into the child cleared above.
 				Registry.SetValue(Registry.SelectedUser,
 					StringLookup.GetString(-1748920613), string.Empty, StringLookup.GetString(-1748920726), RegistryValueKind.String);
-				RegistryKey registryKey4 = Registry.OpenSubKey(
+				RegistryKey rootKey = Registry.OpenSubKey(
 					Registry.SelectedUser, StringLookup.GetString(-1748920769), true);
-				if (registryKey4 != null)
+				if (rootKey != null)
 				{
-					foreach (string name3 in Registry.GetSubKeyNames(registryKey4))
+					foreach (string groupName in Registry.GetSubKeyNames(rootKey))
 					{
-						RegistryKey registryKey5 = Registry.OpenSubKey(registryKey4, name3, true);
-						if (registryKey5 != null)
+						RegistryKey groupKey = Registry.OpenSubKey(rootKey, groupName, true);
+						if (groupKey != null)
 						{
-							foreach (string name4 in Registry.GetSubKeyNames(registryKey5))
+							foreach (string entryName in Registry.GetSubKeyNames(groupKey))
 							{
-								RegistryKey registryKey6 = Registry.OpenSubKey(
-									registryKey5, name4 + StringLookup.GetString(-1748920709), true);
-								if (registryKey6 != null)
+								RegistryKey sourceKey = Registry.OpenSubKey(
+									groupKey, entryName + StringLookup.GetString(-1748920709), true);
+								if (sourceKey != null)
 								{
 									// The source key is closed before the target is opened, so
 									// only one child key is open at a time.
-									string text = Registry.GetValue(registryKey6, string.Empty) as string;
-									registryKey6.Close();
+									string sourceValue = Registry.GetValue(sourceKey, string.Empty) as string;
+									sourceKey.Close();
 									// Entries with no string default in the source are left as
 									// they are. A target cleared earlier stays empty in that case.
-									if (text != null)
+									if (sourceValue != null)
 									{
-										RegistryKey registryKey7 = Registry.OpenSubKey(
-											registryKey5, name4 + StringLookup.GetString(-1748920806), true);
-										if (registryKey7 != null)
+										RegistryKey targetKey = Registry.OpenSubKey(
+											groupKey, entryName + StringLookup.GetString(-1748920806), true);
+										if (targetKey != null)
 										{
-											Registry.SetValue(registryKey7, string.Empty, text, RegistryValueKind.String);
-											registryKey7.Close();
+											Registry.SetValue(targetKey, string.Empty, sourceValue, RegistryValueKind.String);
+											targetKey.Close();
 										}
 									}
 								}
 							}
-							registryKey5.Close();
+							groupKey.Close();
 						}
 					}
-					registryKey4.Close();
+					rootKey.Close();
 				}
 			}
 		}

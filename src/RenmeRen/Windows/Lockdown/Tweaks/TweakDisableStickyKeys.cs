@@ -32,8 +32,8 @@ namespace RenmeRen.Windows.Lockdown.Tweaks
 		/// </summary>
 		public override void LoadCurrentValue()
 		{
-			string text = Registry.GetValue(Registry.SelectedUser, StringLookup.GetString(-1748920757), StringLookup.GetString(-1748899418)) as string;
-			if (text != null && text == StringLookup.GetString(-1748899406))
+			string value = Registry.GetValue(Registry.SelectedUser, StringLookup.GetString(-1748920757), StringLookup.GetString(-1748899418)) as string;
+			if (value != null && value == StringLookup.GetString(-1748899406))
 			{
 				this.Settings.UserSettings[StringLookup.GetString(-1748922000)].SetValue(true);
 				this.Settings.InitialUserSettings[StringLookup.GetString(-1748922000)].SetValue(true);

@@ -33,9 +33,9 @@ namespace RenmeRen.Windows.Lockdown.Tweaks
 			object value = Registry.GetValue(Registry.SelectedUser, StringLookup.GetString(-1748920909), StringLookup.GetString(-1748899450));
 			if (value != null)
 			{
-				bool flag = Convert.ToBoolean(value);
-				this.Settings.UserSettings[StringLookup.GetString(-1748922000)].SetValue(flag);
-				this.Settings.InitialUserSettings[StringLookup.GetString(-1748922000)].SetValue(flag);
+				bool isDisabled = Convert.ToBoolean(value);
+				this.Settings.UserSettings[StringLookup.GetString(-1748922000)].SetValue(isDisabled);
+				this.Settings.InitialUserSettings[StringLookup.GetString(-1748922000)].SetValue(isDisabled);
 			}
 		}
 

@@ -11,9 +11,7 @@ namespace RenmeRen.Windows.Lockdown.Tweaks {
 	[Data.Name("RenmeRen.Windows.Lockdown.Resources.Tweaks.strDisableWPFHardwareAcceleration_Name", true)]
 	[Data.Description("RenmeRen.Windows.Lockdown.Resources.Tweaks.strDisableWPFHardwareAcceleration_Description")]
 	public class TweakDisableWPFHardwareAcceleration : Tweak {
-		// Methods
 		public TweakDisableWPFHardwareAcceleration() : base() {
-			return;
 		}
 
 		/// <summary>
@@ -21,8 +19,8 @@ namespace RenmeRen.Windows.Lockdown.Tweaks {
 		/// initial settings get the same value, so they match right after loading.
 		/// </summary>
 		public override void LoadCurrentValue() {
-			int? nullable1 = (int?)Registry.GetValue(Registry.SelectedUser, StringLookup.GetString(-1748899525), StringLookup.GetString(-1748899566));
-			if ((nullable1.GetValueOrDefault() == 1) && nullable1.HasValue) {
+			int? value = (int?)Registry.GetValue(Registry.SelectedUser, StringLookup.GetString(-1748899525), StringLookup.GetString(-1748899566));
+			if (value == 1) {
 				Settings.UserSettings[StringLookup.GetString(-1748922000)].SetValue(true);
 				Settings.InitialUserSettings[StringLookup.GetString(-1748922000)].SetValue(true);
 				return;

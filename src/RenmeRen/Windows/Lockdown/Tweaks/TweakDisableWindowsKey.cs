@@ -9,12 +9,8 @@ namespace RenmeRen.Windows.Lockdown.Tweaks {
 	[Scope(TweakScope.LocalMachine)]
 	[AdditionalInformation("RenmeRen.Windows.Lockdown.Resources.Tweaks.strDisableWindowsKey_AdditionalInformation")]
 	public class TweakDisableWindowsKey : Tweak {
-		// Fields
-		private byte[] byteArray = new byte[] { 0, 0, 0, 0, 0, 0, 0, 0, 6, 0, 0, 0, 0, 0, 56, 0, 0, 0, 91, 224, 0, 0, 92, 224, 0, 0, 29, 0, 0, 0, 29, 224, 0, 0, 0, 0 };
-
-		// Methods
+		private byte[] keyMap = new byte[] { 0, 0, 0, 0, 0, 0, 0, 0, 6, 0, 0, 0, 0, 0, 56, 0, 0, 0, 91, 224, 0, 0, 92, 224, 0, 0, 29, 0, 0, 0, 29, 224, 0, 0, 0, 0 };
 		public TweakDisableWindowsKey() : base() {
-			return;
 		}
 
 		/// <summary>
@@ -37,9 +33,9 @@ namespace RenmeRen.Windows.Lockdown.Tweaks {
 		/// off.
 		/// </summary>
 		public override void LoadCurrentValue() {
-			bool flag1 = TweakDisableWindowsKey.ByteArrayCompare(Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748899458), StringLookup.GetString(-1748899673)) as byte[], byteArray);
-			Settings.UserSettings[StringLookup.GetString(-1748922000)].SetValue(flag1);
-			Settings.InitialUserSettings[StringLookup.GetString(-1748922000)].SetValue(flag1);
+			bool isDisabled = TweakDisableWindowsKey.ByteArrayCompare(Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748899458), StringLookup.GetString(-1748899673)) as byte[], keyMap);
+			Settings.UserSettings[StringLookup.GetString(-1748922000)].SetValue(isDisabled);
+			Settings.InitialUserSettings[StringLookup.GetString(-1748922000)].SetValue(isDisabled);
 		}
 
 		/// <summary>
@@ -48,7 +44,7 @@ namespace RenmeRen.Windows.Lockdown.Tweaks {
 		/// </summary>
 		public override void Apply() {
 			if (Settings.UserSettings[StringLookup.GetString(-1748922000)].GetValue<bool>(false)) {
-				Registry.SetValue(Registry.LocalMachine, StringLookup.GetString(-1748899458), StringLookup.GetString(-1748899673), byteArray, Microsoft.Win32.RegistryValueKind.Binary);
+				Registry.SetValue(Registry.LocalMachine, StringLookup.GetString(-1748899458), StringLookup.GetString(-1748899673), keyMap, Microsoft.Win32.RegistryValueKind.Binary);
 			}
 			else {
 				Registry.DeleteValue(Registry.LocalMachine, StringLookup.GetString(-1748899458), StringLookup.GetString(-1748899673));

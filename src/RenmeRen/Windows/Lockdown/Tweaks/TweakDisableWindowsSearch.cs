@@ -11,9 +11,7 @@ namespace RenmeRen.Windows.Lockdown.Tweaks {
 	[Data.Description("RenmeRen.Windows.Lockdown.Resources.Tweaks.strDisableWindowsSearch_Description")]
 	[Data.Name("RenmeRen.Windows.Lockdown.Resources.Tweaks.strDisableWindowsSearch_Name", true)]
 	public class TweakDisableWindowsSearch : Tweak {
-		// Methods
 		public TweakDisableWindowsSearch() : base() {
-			return;
 		}
 
 		/// <summary>
@@ -23,20 +21,20 @@ namespace RenmeRen.Windows.Lockdown.Tweaks {
 		/// is lower-cased but the markers are not, so they only match if they are lower-case.
 		/// </summary>
 		public override void LoadCurrentValue() {
-			string text1;
+			string markerLine;
 			using (Process process = Process.Start(new ProcessStartInfo(StringLookup.GetString(-1748899685), StringLookup.GetString(-1748899694))
 			{
 				UseShellExecute = false,
 				CreateNoWindow = true,
 				RedirectStandardOutput = true
 			}))
-				text1 = process.StandardOutput.ReadToEnd().Split(new string[] { StringLookup.GetString(-1748899615), StringLookup.GetString(-1748899592), StringLookup.GetString(-1748916109) }, StringSplitOptions.None)
+				markerLine = process.StandardOutput.ReadToEnd().Split(new string[] { StringLookup.GetString(-1748899615), StringLookup.GetString(-1748899592), StringLookup.GetString(-1748916109) }, StringSplitOptions.None)
 				.Where(l => l.ToLower().Trim().StartsWith(StringLookup.GetString(-1748899660)))
 				.FirstOrDefault<string>();
 			// No matching line counts as on, the same as a line that holds the second marker. Only
 			// a matching line without that marker reads as off.
-			if (text1 != null) {
-				if (!text1.ToLower().Contains(StringLookup.GetString(-1748899600))) {
+			if (markerLine != null) {
+				if (!markerLine.ToLower().Contains(StringLookup.GetString(-1748899600))) {
 					Settings.UserSettings[StringLookup.GetString(-1748922000)].SetValue(false);
 					Settings.InitialUserSettings[StringLookup.GetString(-1748922000)].SetValue(false);
 					return;

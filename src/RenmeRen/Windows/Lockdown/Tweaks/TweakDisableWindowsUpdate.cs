@@ -12,29 +12,27 @@ namespace RenmeRen.Windows.Lockdown.Tweaks {
 	[Scope(TweakScope.LocalMachine)]
 	[AdditionalInformation("RenmeRen.Windows.Lockdown.Resources.Tweaks.strDisableWindowsUpdate_AdditionalInformation")]
 	public class TweakDisableWindowsUpdate : Tweak {
-		// Methods
 		public TweakDisableWindowsUpdate() : base() {
-			return;
 		}
 
 		public override void LoadCurrentValue() {
 			// Same parsing as TweakDisableWindowsSearch, with a different command argument.
 			// ReadToEnd blocks until the process closes its output. The first line whose
 			// lower-cased, trimmed text starts with the marker is the one used.
-			string text1;
+			string markerLine;
 			using (Process process = Process.Start(new ProcessStartInfo(StringLookup.GetString(-1748899685), StringLookup.GetString(-1748899821))
 			{
 				UseShellExecute = false,
 				CreateNoWindow = true,
 				RedirectStandardOutput = true
 			}))
-				text1 = process.StandardOutput.ReadToEnd().Split(new string[] { StringLookup.GetString(-1748899615), StringLookup.GetString(-1748899592), StringLookup.GetString(-1748916109) }, StringSplitOptions.None)
+				markerLine = process.StandardOutput.ReadToEnd().Split(new string[] { StringLookup.GetString(-1748899615), StringLookup.GetString(-1748899592), StringLookup.GetString(-1748916109) }, StringSplitOptions.None)
 				.Where(l => l.ToLower().Trim().StartsWith(StringLookup.GetString(-1748899660)))
 				.FirstOrDefault<string>();
 			// A missing line reads as on, the same as a line that contains the second marker.
 			// Because the line is lower-cased first, that marker must be lower-case to match.
-			if (text1 != null) {
-				if (!text1.ToLower().Contains(StringLookup.GetString(-1748899600))) {
+			if (markerLine != null) {
+				if (!markerLine.ToLower().Contains(StringLookup.GetString(-1748899600))) {
 					Settings.UserSettings[StringLookup.GetString(-1748922000)].SetValue(false);
 					Settings.InitialUserSettings[StringLookup.GetString(-1748922000)].SetValue(false);
 				}

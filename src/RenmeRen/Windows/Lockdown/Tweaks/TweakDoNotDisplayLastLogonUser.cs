@@ -10,9 +10,7 @@ namespace RenmeRen.Windows.Lockdown.Tweaks {
 	[Data.Group("Startup Shutdown")]
 	[Scope(TweakScope.LocalMachine)]
 	public class TweakDoNotDisplayLastLogonUser : Tweak {
-		// Methods
 		public TweakDoNotDisplayLastLogonUser() : base() {
-			return;
 		}
 
 		/// <summary>
@@ -20,8 +18,8 @@ namespace RenmeRen.Windows.Lockdown.Tweaks {
 		/// 0, so a stored 2 reads as on and becomes 1 after the next Apply.
 		/// </summary>
 		public override void LoadCurrentValue() {
-			int? nullable1 = (int?)Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748898887), StringLookup.GetString(-1748898823));
-			if (nullable1.HasValue && (nullable1.GetValueOrDefault() != 0)) {
+			int? value = (int?)Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748898887), StringLookup.GetString(-1748898823));
+			if (value.GetValueOrDefault() != 0) {
 				Settings.UserSettings[StringLookup.GetString(-1748922000)].SetValue(true);
 				Settings.InitialUserSettings[StringLookup.GetString(-1748922000)].SetValue(true);
 				return;

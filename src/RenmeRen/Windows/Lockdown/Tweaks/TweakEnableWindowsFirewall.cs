@@ -10,9 +10,7 @@ namespace RenmeRen.Windows.Lockdown.Tweaks {
 	[Data.Name("RenmeRen.Windows.Lockdown.Resources.Tweaks.strEnableWindowsFirewall_Name", true)]
 	[Data.Description("RenmeRen.Windows.Lockdown.Resources.Tweaks.strEnableWindowsFirewall_Description")]
 	public class TweakEnableWindowsFirewall : Tweak {
-		// Methods
 		public TweakEnableWindowsFirewall() : base() {
-			return;
 		}
 
 		/// <summary>
@@ -20,12 +18,12 @@ namespace RenmeRen.Windows.Lockdown.Tweaks {
 		/// different, the whole switch reads as off, and applying on then rewrites all three.
 		/// </summary>
 		public override void LoadCurrentValue() {
-			int? nullable1 = (int?)Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748898853), StringLookup.GetString(-1748898970));
-			int? nullable2 = (int?)Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748898999), StringLookup.GetString(-1748898970));
-			int? nullable3 = (int?)Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748899180), StringLookup.GetString(-1748898970));
-			if ((nullable1.GetValueOrDefault() == 1) && nullable1.HasValue
-				&& (nullable2.GetValueOrDefault() == 1) && nullable2.HasValue
-				&& (nullable3.GetValueOrDefault() == 1) && nullable3.HasValue) {
+			int? firstValue = (int?)Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748898853), StringLookup.GetString(-1748898970));
+			int? secondValue = (int?)Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748898999), StringLookup.GetString(-1748898970));
+			int? thirdValue = (int?)Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748899180), StringLookup.GetString(-1748898970));
+			if (firstValue == 1
+				&& secondValue == 1
+				&& thirdValue == 1) {
 				Settings.UserSettings[StringLookup.GetString(-1748922000)].SetValue(true);
 				Settings.InitialUserSettings[StringLookup.GetString(-1748922000)].SetValue(true);
 				return;

@@ -10,9 +10,7 @@ namespace RenmeRen.Windows.Lockdown.Tweaks {
 	[Data.Description("RenmeRen.Windows.Lockdown.Resources.Tweaks.strForceAutoLogon_Description")]
 	[Scope(TweakScope.LocalMachine)]
 	public class TweakForceAutoLogon : Tweak {
-		// Methods
 		public TweakForceAutoLogon() : base() {
-			return;
 		}
 
 		/// <summary>
@@ -20,8 +18,8 @@ namespace RenmeRen.Windows.Lockdown.Tweaks {
 		/// stored 2 shows as on and becomes 1 after the next Apply.
 		/// </summary>
 		public override void LoadCurrentValue() {
-			int? nullable1 = (int?)Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748922194), StringLookup.GetString(-1748899275));
-			if (nullable1.HasValue && (nullable1.GetValueOrDefault() != 0)) {
+			int? value = (int?)Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748922194), StringLookup.GetString(-1748899275));
+			if (value.GetValueOrDefault() != 0) {
 				Settings.UserSettings[StringLookup.GetString(-1748922000)].SetValue(true);
 				Settings.InitialUserSettings[StringLookup.GetString(-1748922000)].SetValue(true);
 				return;

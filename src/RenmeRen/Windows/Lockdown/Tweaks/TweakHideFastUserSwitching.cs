@@ -11,9 +11,7 @@ namespace RenmeRen.Windows.Lockdown.Tweaks {
 	[Data.Name("RenmeRen.Windows.Lockdown.Resources.Tweaks.strHideFastUserSwitching_Name", true)]
 	[Scope(TweakScope.LocalMachine)]
 	public class TweakHideFastUserSwitching : Tweak {
-		// Methods
 		public TweakHideFastUserSwitching() : base() {
-			return;
 		}
 
 		/// <summary>
@@ -21,8 +19,8 @@ namespace RenmeRen.Windows.Lockdown.Tweaks {
 		/// stored 2 is normalised to 1 by the next Apply.
 		/// </summary>
 		public override void LoadCurrentValue() {
-			int? nullable1 = (int?)Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748898887), StringLookup.GetString(-1748898430));
-			if (nullable1.HasValue && (nullable1.GetValueOrDefault() != 0)) {
+			int? value = (int?)Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748898887), StringLookup.GetString(-1748898430));
+			if (value.GetValueOrDefault() != 0) {
 				Settings.UserSettings[StringLookup.GetString(-1748922000)].SetValue(true);
 				Settings.InitialUserSettings[StringLookup.GetString(-1748922000)].SetValue(true);
 				return;

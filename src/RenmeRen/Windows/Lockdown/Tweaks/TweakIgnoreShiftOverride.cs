@@ -11,9 +11,7 @@ namespace RenmeRen.Windows.Lockdown.Tweaks {
 	[Data.Index(110)]
 	[Scope(TweakScope.LocalMachine)]
 	public class TweakIgnoreShiftOverride : Tweak {
-		// Methods
 		public TweakIgnoreShiftOverride() : base() {
-			return;
 		}
 
 		/// <summary>
@@ -22,8 +20,8 @@ namespace RenmeRen.Windows.Lockdown.Tweaks {
 		/// on.
 		/// </summary>
 		public override void LoadCurrentValue() {
-			string text1 = Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748922194), StringLookup.GetString(-1748898322)) as string;
-			if ((text1 == null) || (text1 == StringLookup.GetString(-1748914969))) {
+			string value = Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748922194), StringLookup.GetString(-1748898322)) as string;
+			if ((value == null) || (value == StringLookup.GetString(-1748914969))) {
 				Settings.UserSettings[StringLookup.GetString(-1748922000)].SetValue(false);
 				Settings.InitialUserSettings[StringLookup.GetString(-1748922000)].SetValue(false);
 			}

@@ -7,9 +7,7 @@ namespace RenmeRen.Windows.Lockdown.Tweaks {
 	[Scope(TweakScope.LocalMachine)]
 	[Data.Name("RenmeRen.Windows.Lockdown.Resources.Tweaks.strLockUSBDrives_Name", true)]
 	public class TweakLockUSBDrives : Tweak {
-		// Methods
 		public TweakLockUSBDrives() : base() {
-			return;
 		}
 
 		/// <summary>
@@ -17,8 +15,8 @@ namespace RenmeRen.Windows.Lockdown.Tweaks {
 		/// unlocked.
 		/// </summary>
 		public override void LoadCurrentValue() {
-			int? nullable1 = (int?)Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748898316), StringLookup.GetString(-1748898524));
-			if (nullable1.GetValueOrDefault() == 4 && nullable1.HasValue) {
+			int? value = (int?)Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748898316), StringLookup.GetString(-1748898524));
+			if (value == 4) {
 				Settings.UserSettings[StringLookup.GetString(-1748922000)].SetValue(true);
 				Settings.InitialUserSettings[StringLookup.GetString(-1748922000)].SetValue(true);
 			}
