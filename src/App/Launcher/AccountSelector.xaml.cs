@@ -27,14 +27,14 @@ namespace App.Launcher
 			InitializeComponent();
 			// The list holds names rather than UserAccount objects, so SelectedValue is a string.
 			List<UserAccount> userList = UserAccount.LoadAccounts();
-			List<string> list = new List<string>();
+			List<string> accountNames = new List<string>();
 			// The current-user entry always comes first, ahead of the account names.
-			list.Add(TweakAutoLogin.CURRENTUSER);
-			foreach (UserAccount item in userList)
+			accountNames.Add(TweakAutoLogin.CURRENTUSER);
+			foreach (UserAccount account in userList)
 			{
-				list.Add(item.Name);
+				accountNames.Add(account.Name);
 			}
-			((ItemsControl)AccountComboBox).ItemsSource = list;
+			AccountComboBox.ItemsSource = accountNames;
 		}
 	}
 }

@@ -12,13 +12,10 @@ namespace App.Launcher
 			// The result is Hidden unless exactly two WindowsVersion values are given.
 			if (values.Length == 2)
 			{
-				object tempObj;
-				if ((tempObj = values[0]) is RenmeRen.Windows.Interop.Windows.WindowsVersion)
+				if (values[0] is RenmeRen.Windows.Interop.Windows.WindowsVersion firstWindowsVersion)
 				{
-					RenmeRen.Windows.Interop.Windows.WindowsVersion firstWindowsVersion = (RenmeRen.Windows.Interop.Windows.WindowsVersion)tempObj;
-					if ((tempObj = values[1]) is RenmeRen.Windows.Interop.Windows.WindowsVersion)
+					if (values[1] is RenmeRen.Windows.Interop.Windows.WindowsVersion secondWindowsVersion)
 					{
-						RenmeRen.Windows.Interop.Windows.WindowsVersion secondWindowsVersion = (RenmeRen.Windows.Interop.Windows.WindowsVersion)tempObj;
 						// Visible when either version differs from its environment counterpart.
 						if (firstWindowsVersion != EnvironmentPaths.CurrentWindowsVersion || secondWindowsVersion != EnvironmentPaths.ReferenceWindowsVersion)
 						{

@@ -10,7 +10,7 @@ using Application = RenmeRen.Windows.Lockdown.Tweaks.TweakAutoStart.Application;
 namespace App.Launcher
 {
     /// <summary>
-    /// Interaction logic for TweakAutoStartUI.xaml
+    /// Interaction logic for AutoStartEditor.xaml
     /// </summary>
     public sealed partial class AutoStartEditor : UserControl
     {
@@ -23,16 +23,16 @@ namespace App.Launcher
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, null,
                 new CoerceValueCallback(OnApplicationListChanged)));
 
-        private List<Application> ApplicationList_;
+        private List<Application> applicationList;
 
         public List<Application> GetApplicationList()
         {
-            return ApplicationList_;
+            return applicationList;
         }
 
         public void SetApplicationList(List<Application> value)
         {
-            ApplicationList_ = value;
+            applicationList = value;
         }
 
         public object ApplicationList
@@ -48,14 +48,14 @@ namespace App.Launcher
             if (controlInstance != null)
             {
                 List<Application> additionalApps = new List<Application>();
-                var list = baseValue as string;
+                var xml = baseValue as string;
 
-                if (list != null && !string.IsNullOrEmpty(list))
+                if (xml != null && !string.IsNullOrEmpty(xml))
                 {
                     try
                     {
                         // If the XML cannot be read, the list stays empty rather than raising.
-                        additionalApps = Xml.Deserialize<List<Application>>(list);
+                        additionalApps = Xml.Deserialize<List<Application>>(xml);
                     }
                     catch { }
                 }
