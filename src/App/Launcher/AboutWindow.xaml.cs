@@ -62,12 +62,12 @@ namespace App.Launcher
             }
         }
 
-        private void cntGithub_Click(object sender, RoutedEventArgs e)
+        private void SupportLink_Click(object sender, RoutedEventArgs e)
         {
             UriLauncher.OpenFileOrUri(LocalizedStrings3.GetResourceString03());
         }
 
-        private void cntDog_Click(object sender, RoutedEventArgs e)
+        private void HelpButton_Click(object sender, RoutedEventArgs e)
         {
             UriLauncher.OpenFileOrUri(LocalizedStrings3.GetResourceString02());
         }
@@ -77,7 +77,7 @@ namespace App.Launcher
         /// This is wired to DismissBorder's MouseLeftButtonDown, not to the logo. It stops the
         /// pulsing and collapses the overlay.
         /// </summary>
-        private void cntDog_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        private void DismissBorder_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             Storyboard sb = RootGrid.FindResource("AnimationStoryboard") as Storyboard;
             sb.Stop();
@@ -85,14 +85,14 @@ namespace App.Launcher
         }
         /// <summary>
         /// Both the "More information" text and the logo open the same help page as the Help
-        /// button. The event args are passed as null because cntDog_Click never reads them.
+        /// button. The event args are passed as null because HelpButton_Click never reads them.
         /// </summary>
-        private void AskForSupporterMode_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        private void MoreInformation_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            cntDog_Click(sender, null);
+            HelpButton_Click(sender, null);
         }
 
-        private void cntClose_Click(object sender, RoutedEventArgs e)
+        private void InfoLink_Click(object sender, RoutedEventArgs e)
         {
             UriLauncher.OpenFileOrUri(LocalizedStrings3.GetResourceString04());
         }
@@ -153,10 +153,10 @@ namespace App.Launcher
 
                     // UseShellExecute hands the URL to the shell, which opens it in the default
                     // browser.
-                    Process cbProcess = new Process();
-                    cbProcess.StartInfo.FileName = updateUri.AbsoluteUri;
-                    cbProcess.StartInfo.UseShellExecute = true;
-                    cbProcess.Start();
+                    Process browserProcess = new Process();
+                    browserProcess.StartInfo.FileName = updateUri.AbsoluteUri;
+                    browserProcess.StartInfo.UseShellExecute = true;
+                    browserProcess.Start();
                 }
                 else if (latestVersion < currentVersion)
                 {
@@ -224,12 +224,12 @@ namespace App.Launcher
             }
             catch (NotSupportedException ex)
             {
-                MainDialogController.MainWindow.HideIsBusyOverylay();
+                MainDialogController.MainWindow.HideIsBusyOverlay();
                 MessageBox.Error(MainDialogController.MainWindow, ex.Message, false);
             }
             catch (Exception ex)
             {
-                MainDialogController.MainWindow.HideIsBusyOverylay();
+                MainDialogController.MainWindow.HideIsBusyOverlay();
                 MessageBox.Error(MainDialogController.MainWindow, ex.Message, true);
             }
         }

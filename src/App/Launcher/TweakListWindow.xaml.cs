@@ -54,16 +54,16 @@ namespace App.Launcher
 
 
         /// <summary>
-        /// Despite the handler name, this undoes the tweak's changes. The menu item's DataContext
-        /// is the tree item the menu opened on; anything that isn't a Tweak is ignored.
+        /// The menu item's DataContext is the tree item the menu opened on; anything that isn't a
+        /// Tweak is ignored.
         /// </summary>
-        private void OnTweakChanged(object sender, RoutedEventArgs e)
+        private void OnTweakUndoChanges(object sender, RoutedEventArgs e)
         {
-            var binding = sender as RenmeRen.Windows.UI.Controls.MenuItem;
+            var menuItem = sender as RenmeRen.Windows.UI.Controls.MenuItem;
 
-            if(binding != null)
+            if(menuItem != null)
             {
-                var tweak = binding.DataContext as RenmeRen.Windows.Lockdown.Tweaks.Tweak;
+                var tweak = menuItem.DataContext as RenmeRen.Windows.Lockdown.Tweaks.Tweak;
                 if(tweak != null)
                 {
                     tweak.UndoChanges();
@@ -73,11 +73,11 @@ namespace App.Launcher
 
         private void OnTweakReset(object sender, RoutedEventArgs e)
         {
-            var binding = sender as RenmeRen.Windows.UI.Controls.MenuItem;
+            var menuItem = sender as RenmeRen.Windows.UI.Controls.MenuItem;
 
-            if(binding != null)
+            if(menuItem != null)
             {
-                var tweak = binding.DataContext as RenmeRen.Windows.Lockdown.Tweaks.Tweak;
+                var tweak = menuItem.DataContext as RenmeRen.Windows.Lockdown.Tweaks.Tweak;
                 if(tweak != null)
                 {
                     tweak.ResetToDefault();
@@ -87,11 +87,11 @@ namespace App.Launcher
 
         private void OnShowAdditionalInformation(object sender, RoutedEventArgs e)
         {
-            var binding = sender as RenmeRen.Windows.UI.Controls.MenuItem;
+            var menuItem = sender as RenmeRen.Windows.UI.Controls.MenuItem;
 
-            if(binding != null)
+            if(menuItem != null)
             {
-                var tweak = binding.DataContext as RenmeRen.Windows.Lockdown.Tweaks.Tweak;
+                var tweak = menuItem.DataContext as RenmeRen.Windows.Lockdown.Tweaks.Tweak;
                 if(tweak != null)
                 {
                     var dialog = new HtmlViewerWindow(tweak.AdditionalInformation);
@@ -116,7 +116,7 @@ namespace App.Launcher
                 // don't report the import again.
                 AboutWindow.TweaksImported = false;
 
-                MainDialogController.MainWindow.HideIsBusyOverylay();
+                MainDialogController.MainWindow.HideIsBusyOverlay();
                 RenmeRen.Windows.UI.Controls.Dialogs.MessageBox.Show(
                                             MainDialogController.MainWindow,
                                             Strings.Common.strInformation,
@@ -149,11 +149,11 @@ namespace App.Launcher
 
         private void Hyperlink_Click(object sender, RoutedEventArgs e)
         {
-            var binding = sender as Hyperlink;
+            var hyperlink = sender as Hyperlink;
 
-            if(binding != null)
+            if(hyperlink != null)
             {
-                var tweak = binding.DataContext as RenmeRen.Windows.Lockdown.Tweaks.Tweak;
+                var tweak = hyperlink.DataContext as RenmeRen.Windows.Lockdown.Tweaks.Tweak;
                 if(tweak != null)
                 {
                     tweak.RunHyperlink();
@@ -206,7 +206,7 @@ namespace App.Launcher
             if(value != null)
                 return value;
 
-            return System.Environment.MachineName.ToString();
+            return System.Environment.MachineName;
         }
 
         public object ConvertBack(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)

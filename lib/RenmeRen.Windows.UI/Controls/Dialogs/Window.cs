@@ -73,7 +73,7 @@ namespace RenmeRen.Windows.UI.Controls.Dialogs
             busyOverlay.Visibility = Visibility.Visible;
         }
 
-        public void HideIsBusyOverylay()
+        public void HideIsBusyOverlay()
         {
             busyOverlay.Visibility = Visibility.Collapsed;
         }
