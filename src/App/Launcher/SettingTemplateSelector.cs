@@ -103,8 +103,8 @@ namespace App.Launcher
             {
                 var setting = item as Setting;
 
-                var format = setting.GetSettingsType();
-                if(format == null)
+                var settingType = setting.GetSettingsType();
+                if(settingType == null)
                 {
                     return StringTemplate;
                 }
@@ -130,27 +130,27 @@ namespace App.Launcher
 
                 // Types are compared for exact equality, so a class derived from List<string>
                 // doesn't get the multi-select editor.
-                if(format == typeof(bool))
+                if(settingType == typeof(bool))
                 {
                     return BooleanTemplate;
                 }
-                else if(format == typeof(EnumValue))
+                else if(settingType == typeof(EnumValue))
                 {
                     return EnumTemplate;
                 }
-                else if(format == typeof(TimeSpan))
+                else if(settingType == typeof(TimeSpan))
                 {
                     return TimeSpanTemplate;
                 }
-                else if(format == typeof(System.Collections.Generic.List<string>) && format != typeof(OptionList))
+                else if(settingType == typeof(System.Collections.Generic.List<string>) && settingType != typeof(OptionList))
                 {
                     return GetMultiSelectTemplate();
                 }
-                else if(format == typeof(OptionList))
+                else if(settingType == typeof(OptionList))
                 {
                     return OptionListTemplate;
                 }
-                else if (format == typeof(RenmeRen.Data.EncryptedString))
+                else if (settingType == typeof(RenmeRen.Data.EncryptedString))
                 {
                     return PasswordTemplate;
                 }

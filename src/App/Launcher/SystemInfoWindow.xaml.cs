@@ -117,9 +117,9 @@ namespace App.Launcher
                 architecture = StringLookup.GetString(-1748916592);
             }
             string versionName = string.Empty;
-            // Only versions strictly between 7 and 20 insert this text. Outside that range the
-            // placeholder below is replaced with an empty string.
-            if ((int)Windows.Version > 7 && (int)Windows.Version < 20)
+            // Only versions strictly between Windows 7 and Windows 11 insert this text. Outside
+            // that range the placeholder below is replaced with an empty string.
+            if (Windows.Version > Windows.WindowsVersion.Windows7 && Windows.Version < Windows.WindowsVersion.Windows11)
             {
                 // Remove(0, 6) needs the enum name to have at least six characters, or it throws,
                 // and nothing in LoadSystemInfo catches it.
@@ -129,7 +129,7 @@ namespace App.Launcher
             // content.
             if (Registry.GetValue(Registry.LocalMachine, StringLookup.GetString(-1748916483), StringLookup.GetString(-1748916702)) is string windowsName)
             {
-                if ((int)Windows.Version >= 20)
+                if (Windows.Version >= Windows.WindowsVersion.Windows11)
                 {
                     windowsName = windowsName.Replace(StringLookup.GetString(-1748916688), StringLookup.GetString(-1748916721));
                 }

@@ -25,9 +25,9 @@ namespace RenmeRen.Windows.Lockdown.Tweaks
 
         public override void LoadCurrentValue()
         {
-            int? disableChangePassoword = (int?)Registry.GetValue(Registry.SelectedUser, @"SOFTWARE\Microsoft\Windows\CurrentVersion\Policies\System", "DisableChangePassword");
+            int? disableChangePassword = (int?)Registry.GetValue(Registry.SelectedUser, @"SOFTWARE\Microsoft\Windows\CurrentVersion\Policies\System", "DisableChangePassword");
             // Only 1 loads as disabled; a missing value or 0 loads as enabled.
-            if (disableChangePassoword == 1)
+            if (disableChangePassword == 1)
             {
                 Settings.UserSettings["Disable"].SetValue(true);
                 Settings.InitialUserSettings["Disable"].SetValue(true);
