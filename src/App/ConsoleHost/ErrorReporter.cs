@@ -13,7 +13,7 @@ namespace App.ConsoleHost
     /// </summary>
     internal static class ErrorReporter
     {
-        public static event ThirdEventHandler ExceptionThrown;
+        public static event OperationCompletedEventHandler ExceptionThrown;
 
         public static void Initialize()
         {

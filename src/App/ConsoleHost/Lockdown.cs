@@ -11,23 +11,23 @@ namespace App.ConsoleHost
 
     /// <param name="sender">Event sender.</param>
     /// <param name="e">Event arguments.</param>
-    internal delegate void FirstEventHandler(object sender, ProcessExceptionEventArgs e);
+    internal delegate void ProcessExceptionEventHandler(object sender, ProcessExceptionEventArgs e);
 
     /// <param name="sender">The sender of the event.</param>
     /// <param name="e">The event arguments.</param>
-    internal delegate void SecondEventHandler(object sender, RequestFailedEventArgs e);
+    internal delegate void RequestFailedEventHandler(object sender, RequestFailedEventArgs e);
 
     /// <param name="sender">The sender of the event.</param>
     /// <param name="e">The event args.</param>
-    internal delegate void ThirdEventHandler(object sender, OperationCompletedEventArgs e);
+    internal delegate void OperationCompletedEventHandler(object sender, OperationCompletedEventArgs e);
 
     /// <param name="sender">The sender of the event.</param>
     /// <param name="e">The event arguments.</param>
-    internal delegate void FourthEventHandler(object sender, OperationResultEventArgs e);
+    internal delegate void OperationResultEventHandler(object sender, OperationResultEventArgs e);
 
     /// <param name="sender">The sender of the event.</param>
     /// <param name="e">The event arguments.</param>
-    internal delegate void FifthEventHandler(object sender, ValuesEventArgs e);
+    internal delegate void ValuesEventHandler(object sender, ValuesEventArgs e);
 
     #endregion
     #region Enums

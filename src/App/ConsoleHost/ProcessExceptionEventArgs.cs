@@ -3,7 +3,7 @@ using System;
 namespace App.ConsoleHost
 {
     /// <summary>
-    /// The event data of FirstEventHandler; nothing reads a member of it.
+    /// The event data of ProcessExceptionEventHandler; nothing reads a member of it.
     /// </summary>
     internal class ProcessExceptionEventArgs : EventArgs
     {

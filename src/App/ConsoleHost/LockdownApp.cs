@@ -49,7 +49,7 @@ namespace App.ConsoleHost {
         protected override void OnStartup(System.Windows.StartupEventArgs e) {
             base.OnStartup(e);
             IsConsoleAttached = ConsoleNative.AttachConsole(-1);
-            ErrorReporter.ExceptionThrown += new ThirdEventHandler(ExceptionHandler_ExceptionThrown);
+            ErrorReporter.ExceptionThrown += new OperationCompletedEventHandler(ExceptionHandler_ExceptionThrown);
             branolix.m.Common.CommandLineArguments arguments = new branolix.m.Common.CommandLineArguments(e.Args);
             ParseCommandLine(arguments);
         }

@@ -15,7 +15,7 @@ using Properties = branolix.RenmeRen.Lockdown.Properties;
 namespace App.ConsoleHost
 {
     /// <summary>
-    /// Interaction logic for StartPageWelcome.xaml
+    /// Interaction logic for MainView.xaml
     /// </summary>
     public partial class MainView : UserControl
     {

@@ -63,7 +63,7 @@ namespace App.ConsoleHost {
 
         private void Window_Loaded(object sender, System.Windows.RoutedEventArgs e) {
             System.IntPtr handle = new System.Windows.Interop.WindowInteropHelper(this).Handle;
-            int num = SetWindowLong(handle, GWL_STYLE, (GetWindowLong(handle, GWL_STYLE) & ~WS_SYSMENU));
+            SetWindowLong(handle, GWL_STYLE, GetWindowLong(handle, GWL_STYLE) & ~WS_SYSMENU);
         }
     }
 }

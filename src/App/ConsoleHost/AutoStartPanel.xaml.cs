@@ -9,7 +9,7 @@ using Microsoft.Win32;
 namespace App.ConsoleHost
 {
     /// <summary>
-    /// Interaction logic for TweakAutoStart.xaml
+    /// Interaction logic for AutoStartPanel.xaml
     /// </summary>
     public partial class AutoStartPanel : UserControl
     {
