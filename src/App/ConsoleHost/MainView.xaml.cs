@@ -63,12 +63,12 @@ namespace App.ConsoleHost
                     // Shell execute hands the URL to the browser. Without it, Start would treat
                     // the string as an executable path.
                     p.StartInfo.UseShellExecute = true;
-                    bool result = p.Start();
+                    p.Start();
                 }
                 catch (Exception ex)
                 {
                     exception = ex;
-                    MessageBoxResult result = AdvMessageBox.Show(Window.GetWindow(this), Properties.Resources.strError, 
+                    AdvMessageBox.Show(Window.GetWindow(this), Properties.Resources.strError, 
                         String.Format("{0}\r\n\r\nIf you have no Internet connection, please visit {1} to update.", 
                         exception.Message, "http://support.vendor.example"), 
                         MessageBoxButton.OK, MessageBoxImage.Error,  AdvDialogTitleBackgroundBrushes.Red);
@@ -95,12 +95,12 @@ namespace App.ConsoleHost
                     p = new Process();
                     p.StartInfo.FileName = "http://www.partner.example/index.php?lang=en";
                     p.StartInfo.UseShellExecute = true;
-                    bool result = p.Start();
+                    p.Start();
                 }
                 catch (Exception ex)
                 {
                     exception = ex;
-                    MessageBoxResult result = AdvMessageBox.Show(Window.GetWindow(this), Properties.Resources.strError,
+                    AdvMessageBox.Show(Window.GetWindow(this), Properties.Resources.strError,
                         String.Format("{0}\r\n\r\nIf you have no Internet connection, please visit {1} to update.",
                         exception.Message, "http://support.vendor.example"),
                         MessageBoxButton.OK, MessageBoxImage.Error, AdvDialogTitleBackgroundBrushes.Red);
@@ -158,12 +158,12 @@ namespace App.ConsoleHost
                     p = new Process();
                     p.StartInfo.FileName = "http://support.vendor.example";
                     p.StartInfo.UseShellExecute = true;
-                    bool result = p.Start();
+                    p.Start();
                 }
                 catch (Exception ex)
                 {
                     exception = ex;
-                    MessageBoxResult result = AdvMessageBox.Show(Window.GetWindow(this), Properties.Resources.strError,
+                    AdvMessageBox.Show(Window.GetWindow(this), Properties.Resources.strError,
                         String.Format("{0}\r\n\r\nIf you have no Internet connection, please visit {1} to update.",
                         exception.Message, "http://www.partner.example/index.php?lang=en"),
                         MessageBoxButton.OK, MessageBoxImage.Error, AdvDialogTitleBackgroundBrushes.Red);
@@ -208,12 +208,12 @@ namespace App.ConsoleHost
                     p = new Process();
                     p.StartInfo.FileName = "http://support.vendor.example/en/LockdownDocs/AllowSequentialMouseClicks.htm";
                     p.StartInfo.UseShellExecute = true;
-                    bool result = p.Start();
+                    p.Start();
                 }
                 catch (Exception ex)
                 {
                     exception = ex;
-                    MessageBoxResult result = AdvMessageBox.Show(Window.GetWindow(this), Properties.Resources.strError,
+                    AdvMessageBox.Show(Window.GetWindow(this), Properties.Resources.strError,
                         String.Format("{0}\r\n\r\nIf you have no Internet connection, please visit {1} to update.",
                         exception.Message, "http://support.vendor.example"),
                         MessageBoxButton.OK, MessageBoxImage.Error, AdvDialogTitleBackgroundBrushes.Red);
@@ -242,7 +242,7 @@ namespace App.ConsoleHost
 
         private void HyperlinkCheckForUpdates_Click(object sender, RoutedEventArgs e)
         {
-            XmlDocument d = null;
+            XmlDocument versionXml = null;
             Version latestVersion = null;
             Version currentVersion = null;
             string url = null;
@@ -255,24 +255,24 @@ namespace App.ConsoleHost
                     // The wait cursor covers the download, because Load blocks the UI thread until
                     // the file arrives or fails.
                     Mouse.OverrideCursor = Cursors.Wait;
-                    d = new XmlDocument();
+                    versionXml = new XmlDocument();
                     // With no resolver, DTDs and external entities in the downloaded file are not
                     // fetched.
-                    d.XmlResolver = null;
-                    d.Load(@"http://updates.vendor.example/tmp/Version.xml");
+                    versionXml.XmlResolver = null;
+                    versionXml.Load(@"http://updates.vendor.example/tmp/Version.xml");
                     // A missing node or a malformed version string throws here and ends in the
                     // generic update error below.
-                    latestVersion = new Version(d.SelectSingleNode(@"/Lockdown/Version").InnerText);
+                    latestVersion = new Version(versionXml.SelectSingleNode(@"/Lockdown/Version").InnerText);
                     currentVersion = Assembly.GetEntryAssembly().GetName().Version;
 
                     // German UI cultures get the DE link, and every other language gets EN.
                     if (Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName.ToLower() == "de")
                     {
-                        url = d.SelectSingleNode(@"/Lockdown/Update/DE").InnerText;
+                        url = versionXml.SelectSingleNode(@"/Lockdown/Update/DE").InnerText;
                     }
                     else
                     {
-                        url = d.SelectSingleNode(@"/Lockdown/Update/EN").InnerText;
+                        url = versionXml.SelectSingleNode(@"/Lockdown/Update/EN").InnerText;
                     }
                     // The cursor is reset before any message box so the box does not appear under
                     // a wait cursor. The finally resets it on the failure path.
@@ -292,11 +292,11 @@ namespace App.ConsoleHost
                         p = new Process();
                         p.StartInfo.FileName = updateUri.AbsoluteUri;
                         p.StartInfo.UseShellExecute = true;
-                        bool result = p.Start();
+                        p.Start();
                     }
                     else
                     {
-                        MessageBoxResult result = AdvMessageBox.Show(Window.GetWindow(this), Properties.Resources.strInformation,
+                        AdvMessageBox.Show(Window.GetWindow(this), Properties.Resources.strInformation,
                             Properties.Resources.strWelcome_NoUpdatesFound, MessageBoxButton.OK);
                     }
                 }
@@ -304,7 +304,7 @@ namespace App.ConsoleHost
                 {
                     // Every failure, including a rejected address, ends in this one generic
                     // message, and the exception details are not shown.
-                    MessageBoxResult result = AdvMessageBox.Show(Window.GetWindow(this), Properties.Resources.strError,
+                    AdvMessageBox.Show(Window.GetWindow(this), Properties.Resources.strError,
                         String.Format("{0}\r\n\r\nIf you have no Internet connection, please visit {1} to update.", 
                         Properties.Resources.strWelcome_UpdateError, "http://support.vendor.example"),
                         MessageBoxButton.OK, MessageBoxImage.Error, AdvDialogTitleBackgroundBrushes.Red);
@@ -316,7 +316,7 @@ namespace App.ConsoleHost
             }
             catch (Exception ex)
             {
-                ErrorReporter.Exception(ex, this, sender, e, d, latestVersion, currentVersion, url, p);
+                ErrorReporter.Exception(ex, this, sender, e, versionXml, latestVersion, currentVersion, url, p);
                 throw;
             }
         }

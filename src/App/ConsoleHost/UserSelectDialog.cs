@@ -152,11 +152,11 @@ namespace App.ConsoleHost
 		}
 
 		/// <summary>
-		/// RecoveryTutroial click event handler
+		/// RecoveryTutorial click event handler
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		private void hyperlinkRecoveryTutroial_Click(object sender, RoutedEventArgs e)
+		private void hyperlinkRecoveryTutorial_Click(object sender, RoutedEventArgs e)
 		{
 			Process myProcess = new Process();
 
@@ -164,14 +164,12 @@ namespace App.ConsoleHost
 			myProcess.StartInfo.UseShellExecute = true;
 
 
-			Exception ex = null;
 			try
 			{
-				bool control = myProcess.Start();
+				myProcess.Start();
 			}
-			catch (Exception error)
+			catch (Exception ex)
 			{
-				ex = error;
 				AdvMessageBox.Show(LockdownResources.strError,
 				string.Format(LockdownResources.strErrorOccurred, ex.Message, LockdownResources.strPleaseRestart),
 				MessageBoxButton.OK, MessageBoxImage.Error, AdvDialogTitleBackgroundBrushes.Red);
@@ -290,14 +288,12 @@ namespace App.ConsoleHost
 							accountName = parts[parts.Length - 1];
 						}
 
-						bool isAdmin = false;
-
 						users.Add(new UserAccount()
 							{
 								Name = accountName,
 								Key = sid,
 								RegistryFilePath = Path.Combine(path, "Ntuser.dat"),
-								IsAdmin = isAdmin,
+								IsAdmin = false,
 								IsDomain = isDomain,
 								Type = isDomain ? "Domain accounts" : "Local accounts"
 							});

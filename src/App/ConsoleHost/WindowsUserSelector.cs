@@ -28,31 +28,30 @@ namespace App.ConsoleHost
 
         private void LoadValues()
         {
-            List<string> lstShells = new List<string>();
+            List<string> userNames = new List<string>();
             RegistryKey keyUsers = null;
             IEnumerable<string> subKeys = null;
-            string subkey = null, username = null;
+            string username = null;
             SecurityIdentifier objSecurityId = null;
             string[] usernameParts = null;
 
 
             try
             {
-                lstShells = new List<string>();
+                userNames = new List<string>();
                 // Opened read-only; each subkey name beneath this root is treated as a SID string.
                 keyUsers = RegistryRoots.LocalMachineKey.OpenSubKey("", RegistryKeyPermissionCheck.ReadSubTree, RegistryRights.ExecuteKey);
                 // Subkeys whose names lack this prefix are never listed.
                 subKeys = keyUsers.GetSubKeyNames().Where(s => s.StartsWith("S-1-5-21"));
 
-                lstShells.Add(CURRENTUSER);
+                userNames.Add(CURRENTUSER);
                 foreach (var subKey in subKeys)
                 {
                     // A name that fails to parse or translate is skipped, so unresolved SIDs never
                     // appear.
                     try
                     {
-                        subkey = subKey;
-                        objSecurityId = new SecurityIdentifier(subkey);
+                        objSecurityId = new SecurityIdentifier(subKey);
                         username = objSecurityId.Translate(typeof(NTAccount)).Value;
                     }
                     catch
@@ -74,14 +73,14 @@ namespace App.ConsoleHost
                         if (usernameParts.Length > 1)
                             username = usernameParts[usernameParts.Length - 1];
                     }
-                    lstShells.Add(username);
+                    userNames.Add(username);
                 }
 
                 // Reached only if the loop completes; an exception before this point leaves the
                 // key open and propagates to the caller.
                 keyUsers.Close();
 
-                UserComboBox.ItemsSource = lstShells;
+                UserComboBox.ItemsSource = userNames;
             }
             catch (Exception ex)
             {

@@ -15,7 +15,6 @@ namespace branolix.RenmeRen.Lockdown
     {
         private bool isModified;
         private bool isDefault;
-        private PropertyChangedEventHandler PropertyChangedHandler;
         private string name;
         private string description;
         private string defaultValue;
@@ -241,7 +240,6 @@ namespace branolix.RenmeRen.Lockdown
 
         public virtual void LoadValue(string s)
         {
-            ;
         }
 
         public virtual DataTemplate CreateTemplate()
@@ -252,42 +250,13 @@ namespace branolix.RenmeRen.Lockdown
 
         #region INotifyPropertyChanged Members
 
-        public event PropertyChangedEventHandler PropertyChanged
-        {
-            add
-            {
-                PropertyChangedEventHandler handler = PropertyChangedHandler, prev, saferHandler;
-
-                do
-                {
-                    prev = handler;
-                    saferHandler = (PropertyChangedEventHandler)Delegate.Combine(prev, value);
-                    // Delegate.Combine builds a new delegate; the swap succeeds only if no other
-                    // thread changed the field since it was read, otherwise the loop retries with
-                    // the newer list.
-                    handler = System.Threading.Interlocked.CompareExchange(ref PropertyChangedHandler, saferHandler, prev);
-                }
-                while (handler != prev);
-            }
-            remove
-            {
-                PropertyChangedEventHandler handler = PropertyChangedHandler, prev, saferHandler;
-
-                do
-                {
-                    prev = handler;
-                    saferHandler = (PropertyChangedEventHandler)Delegate.Remove(prev, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref PropertyChangedHandler, saferHandler, prev);
-                }
-                while (handler != prev);
-            }
-        }
+        public event PropertyChangedEventHandler PropertyChanged;
 
         public void RaisePropertyChanged(string name)
         {
             // Copy to a local so a concurrent remove cannot null the field between the check and
             // the call.
-            PropertyChangedEventHandler handler = PropertyChangedHandler;
+            PropertyChangedEventHandler handler = PropertyChanged;
             if (handler != null)
             {
                 handler(this, new PropertyChangedEventArgs(name));

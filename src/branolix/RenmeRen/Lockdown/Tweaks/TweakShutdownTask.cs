@@ -55,7 +55,7 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
         {
             #region Code
 
-            TaskService tsLocalTaskSchdeuler = null;
+            TaskService tsLocalTaskScheduler = null;
             Microsoft.Win32.TaskScheduler.Task tskCurrentTask = null;
             IdentityReference sidTaskPrincipal = null;
             Microsoft.Win32.TaskScheduler.Trigger trTaskTrigger = null;
@@ -64,19 +64,19 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
             {
                 #region SchedulerObjects
 
-                tsLocalTaskSchdeuler = new TaskService();
+                tsLocalTaskScheduler = new TaskService();
 
                 #endregion
 
                 #region GetTask
 
-                tskCurrentTask = tsLocalTaskSchdeuler.FindTask(strTaskName);
+                tskCurrentTask = tsLocalTaskScheduler.FindTask(strTaskName);
 
                 // The fixed-name task wins. The per-user task is looked up only when the
                 // fixed-name one is absent.
                 if (tskCurrentTask == null)     //überprüfe auf benutzerbezogenen task
                     #pragma warning disable 162
-                    tskCurrentTask = tsLocalTaskSchdeuler.FindTask(Common.C_PREFIX_TASK_WOL + strSidCurrentUser);
+                    tskCurrentTask = tsLocalTaskScheduler.FindTask(Common.C_PREFIX_TASK_WOL + strSidCurrentUser);
                     #pragma warning restore 162
 
                 #endregion
@@ -136,8 +136,8 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
             }
             finally
             {
-                if ((object)tsLocalTaskSchdeuler != null)
-                    tsLocalTaskSchdeuler.Dispose();                                                 //cleanup scheduling objects
+                if ((object)tsLocalTaskScheduler != null)
+                    tsLocalTaskScheduler.Dispose();                                                 //cleanup scheduling objects
             }
             #endregion
 
@@ -154,7 +154,7 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
         {
             #region Code
 
-            TaskService tsLocalTaskSchdeuler = null;
+            TaskService tsLocalTaskScheduler = null;
             Microsoft.Win32.TaskScheduler.Task tskCurrentTask = null;
             ResourceManager resMessageManager = null;
             TaskDefinition tdTaskDefinition = null;
@@ -168,7 +168,7 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
             {
                 #region SchedulerObjects
 
-                tsLocalTaskSchdeuler = new TaskService();
+                tsLocalTaskScheduler = new TaskService();
 
                 #endregion
 
@@ -176,17 +176,17 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
 
                 #region GetTask
 
-                tskCurrentTask = tsLocalTaskSchdeuler.FindTask(strTaskName);
+                tskCurrentTask = tsLocalTaskScheduler.FindTask(strTaskName);
 
                 if (tskCurrentTask != null)     //lösche alten MBFFLT_Shutdown
                 #pragma warning disable 162
-                    tsLocalTaskSchdeuler.RootFolder.DeleteTask(strTaskName);
+                    tsLocalTaskScheduler.RootFolder.DeleteTask(strTaskName);
                 #pragma warning restore 162
 
-                tskCurrentTask = tsLocalTaskSchdeuler.FindTask(Common.C_PREFIX_TASK_WOL + strSidCurrentUser);
+                tskCurrentTask = tsLocalTaskScheduler.FindTask(Common.C_PREFIX_TASK_WOL + strSidCurrentUser);
 
                 if (tskCurrentTask != null)     //lösche alten MBFFLT_WoL_Schedule_<user-sid>
-                    tsLocalTaskSchdeuler.RootFolder.DeleteTask(Common.C_PREFIX_TASK_WOL + strSidCurrentUser);
+                    tsLocalTaskScheduler.RootFolder.DeleteTask(Common.C_PREFIX_TASK_WOL + strSidCurrentUser);
 
                 #endregion
 
@@ -201,7 +201,7 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
 
                     resMessageManager = new ResourceManager("branolix.RenmeRen.Lockdown.Settings.MessageResource", GetType().Assembly);
 
-                    tdTaskDefinition = tsLocalTaskSchdeuler.NewTask();                          //creiert einen neue task
+                    tdTaskDefinition = tsLocalTaskScheduler.NewTask();                          //creiert einen neue task
                     // The resource key is built from the class name, so each tweak needs its own
                     // entry. If the entry is missing, GetString returns null and the description
                     // holds only the created-by text.
@@ -242,7 +242,7 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
                     tdTaskDefinition.Principal.UserId = sidTaskPrincipal.Value;                                             //user übertragen
                     // The task is registered only under the per-user name, never under
                     // strTaskName. LoadValue therefore finds it through its second lookup.
-                    tsLocalTaskSchdeuler.RootFolder.RegisterTaskDefinition(Common.C_PREFIX_TASK_WOL + strSidCurrentUser, tdTaskDefinition);    //aufs ganze rauf mit den radau
+                    tsLocalTaskScheduler.RootFolder.RegisterTaskDefinition(Common.C_PREFIX_TASK_WOL + strSidCurrentUser, tdTaskDefinition);    //aufs ganze rauf mit den radau
 
                     #endregion
 
@@ -253,8 +253,8 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
             #region Exceptions
             finally
             {
-                if ((object)tsLocalTaskSchdeuler != null)
-                    tsLocalTaskSchdeuler.Dispose();                                                 //cleanup scheduling objects
+                if ((object)tsLocalTaskScheduler != null)
+                    tsLocalTaskScheduler.Dispose();                                                 //cleanup scheduling objects
             }
 
             #endregion
@@ -269,14 +269,14 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
         {
             #region ResetFeature
 
-            TaskService tsLocalTaskSchdeuler = null;                                                            //sperrung rücksetzen
+            TaskService tsLocalTaskScheduler = null;                                                            //sperrung rücksetzen
             Microsoft.Win32.TaskScheduler.Task tskCurrentTask;
 
             try
             {
                 #region SchedulerObjects
 
-                tsLocalTaskSchdeuler = new TaskService();
+                tsLocalTaskScheduler = new TaskService();
 
                 #endregion
 
@@ -284,17 +284,17 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
 
                 #region GetTask
 
-                tskCurrentTask = tsLocalTaskSchdeuler.FindTask(strTaskName);    //lösche alten MBFFLT_Shutdown
+                tskCurrentTask = tsLocalTaskScheduler.FindTask(strTaskName);    //lösche alten MBFFLT_Shutdown
 
                 if (tskCurrentTask != null)
                 #pragma warning disable 162
-                    tsLocalTaskSchdeuler.RootFolder.DeleteTask(strTaskName);
+                    tsLocalTaskScheduler.RootFolder.DeleteTask(strTaskName);
                 #pragma warning restore 162
 
-                tskCurrentTask = tsLocalTaskSchdeuler.FindTask(Common.C_PREFIX_TASK_WOL + strSidCurrentUser);   //lösche alten MBFFLT_WoL_Schedule_<user-sid>
+                tskCurrentTask = tsLocalTaskScheduler.FindTask(Common.C_PREFIX_TASK_WOL + strSidCurrentUser);   //lösche alten MBFFLT_WoL_Schedule_<user-sid>
 
                 if (tskCurrentTask != null)
-                    tsLocalTaskSchdeuler.RootFolder.DeleteTask(Common.C_PREFIX_TASK_WOL + strSidCurrentUser);
+                    tsLocalTaskScheduler.RootFolder.DeleteTask(Common.C_PREFIX_TASK_WOL + strSidCurrentUser);
 
                 #endregion
 
@@ -303,8 +303,8 @@ namespace branolix.RenmeRen.Lockdown.Tweaks
             #region Exceptions
             finally
             {
-                if ((object)tsLocalTaskSchdeuler != null)
-                    tsLocalTaskSchdeuler.Dispose();                                                 //cleanup scheduling objects
+                if ((object)tsLocalTaskScheduler != null)
+                    tsLocalTaskScheduler.Dispose();                                                 //cleanup scheduling objects
             }
             #endregion
 
